@@ -1,0 +1,5 @@
+public enum AudioPlayerEnum
+{
+	Sound,
+	Music,
+}

@@ -1,0 +1,5 @@
+public enum EggMode
+{
+	Level,
+	Map,
+}

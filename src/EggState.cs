@@ -1,0 +1,6 @@
+public enum EggState
+{
+	Standard, // Standard state, player can input.
+	Animating, // Animating state, player cannot input.
+	Finished, // Done. No more input.
+}

@@ -1,0 +1,6 @@
+public enum ExampleMenuEnum
+{
+	MainMenu,
+	Options,
+	Credits,
+}

@@ -1,0 +1,6 @@
+public enum ExampleStartupEnum
+{
+	FirstInitializationStep,
+	SecondInitializationStep,
+	FinalInitializationStep,
+};

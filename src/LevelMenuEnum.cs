@@ -1,0 +1,7 @@
+public enum LevelMenuEnum
+{
+	Paused,
+	Options,
+	Finished,
+	Failed,
+}

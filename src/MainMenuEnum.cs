@@ -1,0 +1,7 @@
+public enum MainMenuEnum
+{
+	MainMenu,
+	Intro,
+	Options,
+	Credits,
+}

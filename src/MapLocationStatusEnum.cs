@@ -1,0 +1,10 @@
+public enum MapLocationStatusEnum
+{
+	/// <summary>
+	/// Locked is the zero value, so unassigned fields start locked.
+	/// </summary>
+	Locked,
+	Unlocked,
+	JustCompleted,
+	Completed,
+}

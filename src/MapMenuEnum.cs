@@ -1,0 +1,5 @@
+public enum MapMenuEnum
+{
+	Paused,
+	Options,
+}

@@ -1,0 +1,5 @@
+public enum MapState
+{
+	MapNavigation, // Navigate on the map.
+	MapMenu, // Select level or to other maps.
+}

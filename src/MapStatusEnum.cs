@@ -1,0 +1,9 @@
+public enum MapStatusEnum
+{
+	/// <summary>
+	/// Locked is the zero value, so unassigned fields start locked.
+	/// </summary>
+	Locked,
+	Unlocked,
+	Completed,
+}

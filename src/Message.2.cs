@@ -1,0 +1,4 @@
+// Message base class.
+public abstract class Message
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public abstract class Message
+{
+    /// <summary>
+    /// Only subclasses can be created. They serve as the type parameter of MessageSender.
+    /// </summary>
+    protected Message()
+    {
+    }
+}

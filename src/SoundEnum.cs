@@ -1,0 +1,5 @@
+public enum SoundEnum
+{
+	KillSound,
+	HealSound,
+}

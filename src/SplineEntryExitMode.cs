@@ -1,0 +1,6 @@
+public enum SplineEntryExitMode
+{
+	Linear,
+	Curve,
+	SmoothedCurve,	
+}

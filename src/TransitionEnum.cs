@@ -1,0 +1,7 @@
+public enum TransitionEnum
+{
+	LinearInOut,
+	SmoothInOut,
+	LinearInSmoothOut,
+	SmoothInLinearOut,
+}
