@@ -14,7 +14,7 @@ public abstract class AbstractAudioVolumeController : MonoBehaviour, IMessageLis
 	}
 	protected void ApplyVolume()
 	{
-		if (audioPlayerType == AudioPlayerEnum.sound)
+		if (audioPlayerType == AudioPlayerEnum.Sound)
 		{
 			m_AudioSource.volume = Volume * AbstractAudioVolumeManager.Instance.TotalSoundVolume;
 		}

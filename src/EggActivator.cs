@@ -13,7 +13,7 @@ public class EggActivator : MonoBehaviour
 		LevelEgg l_LevelEgg = GetComponent<LevelEgg>();
 		MapEgg l_MapEgg = GetComponent<MapEgg>();
 		
-		if (eggMode == EggMode.LevelMode)
+		if (eggMode == EggMode.Level)
 		{
 			l_LevelEgg.enabled = true;
 			l_MapEgg.enabled = false;

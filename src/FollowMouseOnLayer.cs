@@ -20,6 +20,11 @@ public class FollowMouseOnLayer : FilteredCameraRaycast
         m_CachedTransform = transform;
     }
 
+    protected void Update()
+    {
+        MouseRaycast();
+    }
+
     /// <summary>
     /// On a hit, moves this object to the hit point plus positionOffset. On a miss, it stays where
     /// it is.

@@ -27,7 +27,7 @@ public class HingeMechanism : MonoBehaviour, IMessageListener<MechanismSwitchMes
 		// reacts.
 		if (mechanismIndex == a_Message.mechanismIndex)
 		{
-			if (hingeMechanismControl == HingeMechanismContolEnum.Motor)
+			if (hingeMechanismControl == HingeMechanismContolEnum.MotorOnOff)
 			{
 				if (a_Message.isOn)
 				{
@@ -85,7 +85,7 @@ public class HingeMechanism : MonoBehaviour, IMessageListener<MechanismSwitchMes
 		{
 			// Changing the usage of the spring needs to refresh 
 			// the target position of the spring.
-			if (a_UseSpring && hingeMechanismControl == HingeMechanismContolEnum.Motor)
+			if (a_UseSpring && hingeMechanismControl == HingeMechanismContolEnum.MotorOnOff)
 			{
 				JointSpring l_Spring = m_HingeJoint.spring;
 				// In motor mode the spring holds the current z angle, so the hinge stops where the

@@ -344,9 +344,9 @@ public class LevelEgg : MonoBehaviour, IMessageListener<FinishedMessage>
 		// Jump
 		if (EggState == EggState.Standard)
 		{
-			// Jump requests and the fall-out check only apply while the level is in Action. In
+			// Jump requests and the fall-out check only apply while the level is in Run. In
 			// Finished the egg is held in place horizontally.
-			if (LevelManager.Instance.LevelState == LevelStateEnum.Action)
+			if (LevelManager.Instance.LevelState == LevelStateEnum.Run)
 			{
 				if (Input.GetButtonDown("Jump"))
 				{
@@ -516,7 +516,7 @@ public class LevelEgg : MonoBehaviour, IMessageListener<FinishedMessage>
 	/// </summary>
 	protected void FixedEggUpdate()
 	{
-		if (EggState == EggState.Standard && LevelManager.Instance.LevelState == LevelStateEnum.Action)
+		if (EggState == EggState.Standard && LevelManager.Instance.LevelState == LevelStateEnum.Run)
 		{
 			// Note that the value is always 1, -1 or 0 because this class uses digital input,
 			// so the values still make sense because analog input does not exist

@@ -1,22 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-/// The concrete value, if a level is locked, unlocked or even already 
-/// solved.
-/// </summary>
-public enum MapLocationStatusEnum
-{
-    /// <summary>
-    /// Stored in PlayerPrefs as ints, so reordering the values changes the meaning of existing
-    /// saves.
-    /// </summary>
-    NotInitialized,
-    Locked,
-    Unlocked,
-    Solved
-}
-
-/// <summary>
 /// Shows how many stars are achieved for the current map. The stars
 /// are a notification to the player, how well he did collecting the
 /// achievements on the map.
@@ -94,12 +78,12 @@ public class LevelStatusStorage
 
     protected static MapLocationStatusEnum LoadLevelStatus(int a_Slot, int a_Map, int a_Level)
     {
-        // A missing key yields NotInitialized. The stored int is cast back without a range check.
+        // A missing key yields Locked. The stored int is cast back without a range check.
         MapLocationStatusEnum l_LevelLoaded = 
             (MapLocationStatusEnum)PlayerPrefs.GetInt(
                 LevelStatusKey(
                     a_Slot, a_Map, a_Level), 
-                    (int)MapLocationStatusEnum.NotInitialized);
+                    (int)MapLocationStatusEnum.Locked);
         return l_LevelLoaded;
     }
     

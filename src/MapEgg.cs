@@ -198,7 +198,7 @@ public class MapEgg : FilteredCameraRaycast
 	protected void Update()
 	{
 		// Player movement is o-limitted while the game is running and the map is not unlocking
-		if (MapManager.Instance.MapState == MapState.RUNNING && !m_Map.IsUnlockingConnections)
+		if (MapManager.Instance.MapState == MapState.MapNavigation && !m_Map.IsUnlockingConnections)
 		{
 			// Input
 			bool l_HasDirectionInput = Input.GetKey("up") || Input.GetKey("down") || Input.GetKey("left") || Input.GetKey("right");

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Shows the statistics of the map location the egg rests on, and the description while the map is
-/// Ready.
+/// in MapNavigation.
 /// </summary>
 public class MapGUI : MonoBehaviour
 {
@@ -67,7 +67,7 @@ public class MapGUI : MonoBehaviour
         }
         
         // The description is toggled every frame, independent of the location panel above.
-        if(MapManager.Instance.MapState == MapState.Ready)
+        if(MapManager.Instance.MapState == MapState.MapNavigation)
         {
             descriptionBackground.enabled = true;
 

@@ -13,7 +13,7 @@ public class MapMenuPausedMenu : AbstractMenu
 	{
 		get
 		{
-			return (int) MapMenuLocationEnum.Paused;
+			return (int) MapMenuEnum.Paused;
 		}
 	}
 	
@@ -71,7 +71,7 @@ public class MapMenuPausedMenu : AbstractMenu
 	
 	protected void OptionsDelegate()
 	{
-		m_MenuManager.EnterMenu((int) MapMenuLocationEnum.Options);
+		m_MenuManager.EnterMenu((int) MapMenuEnum.Options);
 	}
 	
 	protected void BackToMainMenuDelegate()

@@ -112,7 +112,7 @@ public class MapSelector : MonoBehaviour
 			m_MapStatusList.Add(l_MapStatusStorage);
 			
 		    // Set material according status
-			if (l_MapStatusStorage.MapStatus == MapLocationStatusEnum.Locked)
+			if (l_MapStatusStorage.MapStatus == MapStatusEnum.Locked)
 			{
 				l_Renderer.material = lockedMaterial;
 			}
@@ -165,9 +165,9 @@ public class MapSelector : MonoBehaviour
 				StartCoroutine(MoveToSelectableMap(m_CurrentMap));
 			}
 			// Add 'Select'button for load the selected map
-			if (m_MapStatusList[m_CurrentMap - 1].MapStatus != MapLocationStatusEnum.Locked &&
+			if (m_MapStatusList[m_CurrentMap - 1].MapStatus != MapStatusEnum.Locked &&
 			    GUILayout.Button("Select") &&
-				m_MapStatusList[m_CurrentMap - 1].MapStatus != MapLocationStatusEnum.Locked)
+				m_MapStatusList[m_CurrentMap - 1].MapStatus != MapStatusEnum.Locked)
 			{
 				SceneLookupManager.Instance.LoadMap(m_CurrentMap);
 			}

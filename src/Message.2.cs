@@ -1,4 +1,4 @@
 // Message base class.
-public abstract class Message
+public abstract partial class Message
 {
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class Message
+public abstract partial class Message
 {
     /// <summary>
     /// Only subclasses can be created. They serve as the type parameter of MessageSender.

@@ -22,9 +22,9 @@ public class RollingSoundSource : PhysicalSoundSource<RollingSoundSourceData>
 	/// </summary>
 	protected void Update()
 	{
-		if (LevelManager.Instance != null && LevelManager.Instance.LevelState != LevelState.Active)
+		if (LevelManager.Instance != null && LevelManager.Instance.LevelState != LevelStateEnum.Run)
 		{
-			// Stops the loop as soon as the level state leaves Active, whatever the physics says.
+			// Stops the loop as soon as the level state leaves Run, whatever the physics says.
 			m_AudioSource.Stop();
 		}
 	}

@@ -23,7 +23,7 @@ public class RotatingSoundSource : PhysicalSoundSource<RotatingSoundSourceData>
 	/// </summary>
 	protected void Update()
 	{
-		if (LevelManager.Instance != null && LevelManager.Instance.LevelState != LevelState.Active)
+		if (LevelManager.Instance != null && LevelManager.Instance.LevelState != LevelStateEnum.Run)
 		{
 			m_AudioSource.Stop();
 		}

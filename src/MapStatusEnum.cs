@@ -1,9 +1,0 @@
-public enum MapStatusEnum
-{
-	/// <summary>
-	/// Locked is the zero value, so unassigned fields start locked.
-	/// </summary>
-	Locked,
-	Unlocked,
-	Completed,
-}
