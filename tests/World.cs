@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,31 @@ public abstract class World
 		{
 			a_Driver.Run(l_Line);
 		}
+	}
+
+	/// <summary>
+	/// The texts (or, for unnamed controls, the control names) of the controls of that kind drawn last frame.
+	/// </summary>
+	protected static List<string> Drawn(string a_Kind)
+	{
+		return Host.gui.FindAll(l_Record => l_Record.kind == a_Kind).ConvertAll(l_Record => l_Record.text.Length > 0 ? l_Record.text : l_Record.controlName);
+	}
+
+	/// <summary>
+	/// The name of the focused control drawn last frame, or null.
+	/// </summary>
+	protected static string Focused()
+	{
+		GUIRecord l_Record = Host.gui.Find(l_Candidate => l_Candidate.isFocused);
+		return l_Record == null ? null : l_Record.controlName;
+	}
+
+	/// <summary>
+	/// The names of the clips played since the given count of sounds.
+	/// </summary>
+	protected static List<string> SoundsSince(int a_Count)
+	{
+		return Host.sounds.GetRange(a_Count, Host.sounds.Count - a_Count).ConvertAll(l_Sound => l_Sound.clip == null ? null : l_Sound.clip.name);
 	}
 
 	/// <summary>

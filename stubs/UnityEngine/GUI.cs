@@ -276,12 +276,16 @@ namespace UnityEngine
 			GUIRecord l_Record = new GUIRecord();
 			l_Record.kind = a_Kind;
 			l_Record.text = a_Text ?? "";
-			l_Record.controlName = s_NextControlName;
 			l_Record.value = a_Value;
 			l_Record.rect = a_Rect;
 			l_Record.matrix = s_Matrix;
 			l_Record.color = color;
-			s_NextControlName = null;
+			if (a_Kind == "Button" || a_Kind == "Toggle" || a_Kind == "Slider")
+			{
+				// Only controls that take focus take the name SetNextControlName gave.
+				l_Record.controlName = s_NextControlName;
+				s_NextControlName = null;
+			}
 			s_Record.Add(l_Record);
 			return l_Record;
 		}
