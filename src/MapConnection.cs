@@ -144,7 +144,7 @@ public class MapConnection : SplineComponent
 			while (l_Value < 1f)
 			{
 				l_Value += Time.deltaTime * l_InverseTimeToOpen;
-				l_UsedValue = l_TransitionDelegate(Spline.FirstControlPoint.T, Spline.LastControlPoint.T, l_Value);
+				l_UsedValue = l_TransitionDelegate(Spline.LastControlPoint.T, Spline.FirstControlPoint.T, l_Value);
 
 				l_Points = SplineToLineMeshSupport.PointsOfSpline<SplineControlPointComponent>(transform, Spline, Spline.LastControlPoint.T, l_UsedValue, m_Map.connectionSegmentCount);
 				l_Normal = transform.InverseTransformDirection(Vector3.up).normalized;
