@@ -6,7 +6,7 @@ public class GameManager : MonoBehaviour
 	protected int m_PreviousScene;
 	protected bool m_LevelSectionReloaded;
 	
-	protected void OnEnable()
+	protected void OnLevelWasLoaded(int a_Level)
 	{
 		// Only a different scene resets level data; reloading the same scene keeps checkpoint
 		// progress.

@@ -32,7 +32,7 @@ IMessageListener<FeatherRegisterMessage>
 	/// </summary>
 	protected List<Feather> m_ActualFeathers = new List<Feather>();
 
-	protected void OnEnable()
+	protected void OnLevelWasLoaded(int a_Level)
 	{
 		// Storage is rebuilt for the current slot, map and level only when the scene changes.
 		if(m_PreviousScene != Application.loadedLevel)

@@ -150,8 +150,9 @@ namespace UnityEngine
 			{
 				return -1.0f;
 			}
+			// As in Unity, a cast that starts inside the shape does not hit it.
 			float l_Half = Mathf.Sqrt(l_Squared);
-			return l_Along - l_Half >= 0.0f ? l_Along - l_Half : l_Along + l_Half;
+			return l_Along - l_Half >= 0.0f ? l_Along - l_Half : -1.0f;
 		}
 	}
 
@@ -168,7 +169,7 @@ namespace UnityEngine
 			Vector3 l_Origin = transform.InverseTransformPoint(a_Ray.origin);
 			Vector3 l_Direction = transform.InverseTransformPoint(a_Ray.origin + a_Ray.direction) - l_Origin;
 			Vector3 l_Scale = transform.lossyScale;
-			float l_Near = 0.0f;
+			float l_Near = float.MinValue;
 			float l_Far = float.MaxValue;
 			for (int i = 0; i < 3; ++i)
 			{
@@ -192,7 +193,7 @@ namespace UnityEngine
 					return -1.0f;
 				}
 			}
-			return l_Near;
+			return l_Near >= 0.0f ? l_Near : -1.0f;
 		}
 	}
 
