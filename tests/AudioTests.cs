@@ -9,7 +9,7 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 {
 	private int m_Messages;
 
-	public void OnReceiveMessage(AudioVolumeChangedMessage a_Message)
+	void IMessageListener<AudioVolumeChangedMessage>.OnReceiveMessage(AudioVolumeChangedMessage a_Message)
 	{
 		m_Messages++;
 	}

@@ -10,7 +10,7 @@ public class MechanismTests : World, IMessageListener<MechanismSwitchMessage>
 {
 	private List<MechanismSwitchMessage> m_Messages = new List<MechanismSwitchMessage>();
 
-	public void OnReceiveMessage(MechanismSwitchMessage a_Message)
+	void IMessageListener<MechanismSwitchMessage>.OnReceiveMessage(MechanismSwitchMessage a_Message)
 	{
 		MechanismSwitchMessage l_Copy = new MechanismSwitchMessage();
 		l_Copy.mechanismIndex = a_Message.mechanismIndex;
