@@ -147,6 +147,22 @@ public static class Scenes
 	}
 
 	/// <summary>
+	/// A physical sound source's data on the default layer: its clip, and velocity mapped to pitch and volume.
+	/// </summary>
+	public static T SoundData<T>(T a_Data, AudioClip a_Clip, float a_LowerVelocity, float a_UpperVelocity, float a_LowerPitch, float a_UpperPitch, float a_LowerVolume, float a_UpperVolume) where T : PhysicalSoundSourceData
+	{
+		a_Data.layerMask = 1;
+		a_Data.clip = a_Clip;
+		a_Data.lowerVelocity = a_LowerVelocity;
+		a_Data.upperVelocity = a_UpperVelocity;
+		a_Data.lowerPitch = a_LowerPitch;
+		a_Data.upperPitch = a_UpperPitch;
+		a_Data.lowerVolume = a_LowerVolume;
+		a_Data.upperVolume = a_UpperVolume;
+		return a_Data;
+	}
+
+	/// <summary>
 	/// The egg's body: LevelEgg (with its collider and rigidbody), MapEgg and EggActivator in the given mode, its
 	/// sounds and its animation.
 	/// </summary>
@@ -161,25 +177,8 @@ public static class Scenes
 		l_Egg.AddComponent<EggActivator>().eggMode = a_Mode;
 		l_MapEgg.rollingSoundLayer = 1;
 		PhysicalSoundSourceController l_Sounds = l_Egg.AddComponent<PhysicalSoundSourceController>();
-		CollidingSoundSourceData l_Colliding = new CollidingSoundSourceData();
-		l_Colliding.layerMask = 1;
-		l_Colliding.clip = Clip("bump", 0.2f);
-		l_Colliding.lowerVelocity = 1.0f;
-		l_Colliding.upperVelocity = 10.0f;
-		l_Colliding.lowerPitch = 0.8f;
-		l_Colliding.upperPitch = 1.2f;
-		l_Colliding.lowerVolume = 0.2f;
-		l_Colliding.upperVolume = 1.0f;
-		l_Sounds.collidingSoundSourcesData.Add(l_Colliding);
-		RollingSoundSourceData l_Rolling = new RollingSoundSourceData();
-		l_Rolling.layerMask = 1;
-		l_Rolling.clip = Clip("rolling", 1.0f);
-		l_Rolling.lowerVelocity = 0.01f;
-		l_Rolling.upperVelocity = 0.2f;
-		l_Rolling.lowerPitch = 0.5f;
-		l_Rolling.upperPitch = 1.5f;
-		l_Rolling.lowerVolume = 0.001f;
-		l_Rolling.upperVolume = 0.01f;
+		l_Sounds.collidingSoundSourcesData.Add(SoundData(new CollidingSoundSourceData(), Clip("bump", 0.2f), 1.0f, 10.0f, 0.8f, 1.2f, 0.2f, 1.0f));
+		RollingSoundSourceData l_Rolling = SoundData(new RollingSoundSourceData(), Clip("rolling", 1.0f), 0.01f, 0.2f, 0.5f, 1.5f, 0.001f, 0.01f);
 		l_Rolling.rollOutFactor = 0.5f;
 		l_Sounds.rollingSoundSourcesData.Add(l_Rolling);
 		l_Egg.AddComponent<CameraTarget>();

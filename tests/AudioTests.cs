@@ -14,18 +14,6 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		m_Messages++;
 	}
 
-	private static Collision Contact(GameObject a_Other, Vector3 a_Point, Vector3 a_Normal, Vector3 a_Velocity)
-	{
-		Collision l_Collision = new Collision();
-		l_Collision.collider = a_Other.GetComponent<Collider>() ?? a_Other.AddComponent<BoxCollider>();
-		l_Collision.relativeVelocity = a_Velocity;
-		ContactPoint l_Contact = new ContactPoint();
-		l_Contact.point = a_Point;
-		l_Contact.normal = a_Normal;
-		l_Collision.contacts = new ContactPoint[] { l_Contact };
-		return l_Collision;
-	}
-
 	[Fact]
 	public void TheVolumeManagerSendsAMessageOnlyOnARealChangeAndTotalsTheVolumes()
 	{
@@ -159,9 +147,10 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		AudioSource l_Bump = Driver.Find("Colliding Sound Source").GetComponent<AudioSource>();
 		AudioSource l_Rolling = Driver.Find("Rolling Sound Source").GetComponent<AudioSource>();
 		GameObject l_Wall = new GameObject("Wall");
+		l_Wall.AddComponent<BoxCollider>();
 
 		int l_Sounds = Host.sounds.Count;
-		l_Marble.SendMessage("OnCollisionEnter", Contact(l_Wall, new Vector3(0.5f, 0, 0), Vector3.left, new Vector3(-5.5f, 0, 0)));
+		l_Marble.SendMessage("OnCollisionEnter", Contact(l_Wall.GetComponent<Collider>(), new Vector3(0.5f, 0, 0), Vector3.left, new Vector3(-5.5f, 0, 0)));
 		Run(l_Driver, "");
 		PlayedSound l_Hit = Host.sounds[l_Sounds];
 		Assert.Equal("bump", l_Hit.clip.name);
@@ -170,15 +159,15 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		Assert.Equal(0.6f, l_Bump.volume, 3);
 
 		l_Sounds = Host.sounds.Count;
-		l_Marble.SendMessage("OnCollisionStay", Contact(l_Wall, new Vector3(0.5f, 0, 0), Vector3.left, Vector3.zero));
-		l_Marble.SendMessage("OnCollisionEnter", Contact(l_Wall, new Vector3(0.5f, 0.05f, 0), Vector3.left, new Vector3(-5.5f, 0, 0)));
+		l_Marble.SendMessage("OnCollisionStay", Contact(l_Wall.GetComponent<Collider>(), new Vector3(0.5f, 0, 0), Vector3.left, Vector3.zero));
+		l_Marble.SendMessage("OnCollisionEnter", Contact(l_Wall.GetComponent<Collider>(), new Vector3(0.5f, 0.05f, 0), Vector3.left, new Vector3(-5.5f, 0, 0)));
 		Run(l_Driver, "");
 		Assert.Empty(SoundsSince(l_Sounds));
-		l_Marble.SendMessage("OnCollisionEnter", Contact(l_Wall, new Vector3(0.5f, 0, 0), Vector3.left, new Vector3(-0.5f, 0, 0)));
+		l_Marble.SendMessage("OnCollisionEnter", Contact(l_Wall.GetComponent<Collider>(), new Vector3(0.5f, 0, 0), Vector3.left, new Vector3(-0.5f, 0, 0)));
 		Run(l_Driver, "");
 		Assert.Empty(SoundsSince(l_Sounds));
 
-		l_Marble.SendMessage("OnCollisionStay", Contact(l_Wall, new Vector3(0, -0.5f, 0), Vector3.up, new Vector3(0.1f, 0, 0)));
+		l_Marble.SendMessage("OnCollisionStay", Contact(l_Wall.GetComponent<Collider>(), new Vector3(0, -0.5f, 0), Vector3.up, new Vector3(0.1f, 0, 0)));
 		Run(l_Driver, "");
 		Assert.True(l_Rolling.isPlaying);
 		Assert.Equal(0.5f + 0.09f / 0.19f, l_Rolling.pitch, 3);
@@ -188,7 +177,7 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		Run(l_Driver, "wait:10");
 		Assert.False(l_Rolling.isPlaying);
 
-		l_Marble.SendMessage("OnCollisionStay", Contact(l_Wall, new Vector3(0, -0.5f, 0), Vector3.up, new Vector3(0.1f, 0, 0)));
+		l_Marble.SendMessage("OnCollisionStay", Contact(l_Wall.GetComponent<Collider>(), new Vector3(0, -0.5f, 0), Vector3.up, new Vector3(0.1f, 0, 0)));
 		Run(l_Driver, "");
 		LevelManager.Instance.LevelState = LevelStateEnum.Paused;
 		Run(l_Driver, "");
@@ -202,13 +191,7 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		l_Wheel.SetActive(false);
 		Rigidbody l_Body = l_Wheel.AddComponent<Rigidbody>();
 		PhysicalSoundSourceController l_Sounds = l_Wheel.AddComponent<PhysicalSoundSourceController>();
-		RotatingSoundSourceData l_Data = new RotatingSoundSourceData();
-		l_Data.clip = Scenes.Clip("spin", 1.0f);
-		l_Data.lowerVelocity = 1.0f;
-		l_Data.upperVelocity = 9.0f;
-		l_Data.lowerPitch = 1.0f;
-		l_Data.upperPitch = 2.0f;
-		l_Data.upperVolume = 1.0f;
+		RotatingSoundSourceData l_Data = Scenes.SoundData(new RotatingSoundSourceData(), Scenes.Clip("spin", 1.0f), 1.0f, 9.0f, 1.0f, 2.0f, 0.0f, 1.0f);
 		l_Data.rollOutFactor = 0.5f;
 		l_Sounds.rotatingSoundSourcesData.Add(l_Data);
 		HingeJoint l_Hinge = l_Wheel.AddComponent<HingeJoint>();

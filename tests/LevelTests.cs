@@ -17,20 +17,6 @@ public class LevelTests : World
 		return Driver.Find(a_Name).GetComponent<TextMesh>().text;
 	}
 
-	/// <summary>
-	/// A collision with one contact, as the engine would report it.
-	/// </summary>
-	private static Collision Contact(Collider a_Other, Vector3 a_Point, Vector3 a_Normal)
-	{
-		Collision l_Collision = new Collision();
-		l_Collision.collider = a_Other;
-		ContactPoint l_Contact = new ContactPoint();
-		l_Contact.point = a_Point;
-		l_Contact.normal = a_Normal;
-		l_Collision.contacts = new ContactPoint[] { l_Contact };
-		return l_Collision;
-	}
-
 	private static Driver StartLevel(int a_Scene)
 	{
 		Driver l_Driver = Driver.Start(a_Scene);

@@ -61,6 +61,21 @@ public abstract class World
 	}
 
 	/// <summary>
+	/// A collision with one contact, as the engine would report it.
+	/// </summary>
+	protected static Collision Contact(Collider a_Other, Vector3 a_Point, Vector3 a_Normal, Vector3 a_Velocity = default(Vector3))
+	{
+		Collision l_Collision = new Collision();
+		l_Collision.collider = a_Other;
+		l_Collision.relativeVelocity = a_Velocity;
+		ContactPoint l_Contact = new ContactPoint();
+		l_Contact.point = a_Point;
+		l_Contact.normal = a_Normal;
+		l_Collision.contacts = new ContactPoint[] { l_Contact };
+		return l_Collision;
+	}
+
+	/// <summary>
 	/// Fails on any error or exception the game logged.
 	/// </summary>
 	protected static void AssertNoErrors()

@@ -336,7 +336,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo l_Field in l_Type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!(l_Field.IsPublic || l_Field.IsDefined(typeof(SerializeField), false)) || l_Field.IsNotSerialized || l_Field.GetValue(a_Target) != null)
+					if (!(l_Field.IsPublic || l_Field.IsDefined(typeof(SerializeField), false)) || l_Field.IsDefined(typeof(NonSerializedAttribute), false) || l_Field.GetValue(a_Target) != null)
 					{
 						continue;
 					}
@@ -350,7 +350,7 @@ namespace UnityEngine
 					{
 						l_Value = Activator.CreateInstance(l_FieldType);
 					}
-					else if (l_FieldType.IsClass && l_FieldType.IsSerializable && !typeof(Object).IsAssignableFrom(l_FieldType) && !typeof(Delegate).IsAssignableFrom(l_FieldType) && l_FieldType != typeof(string) && a_Depth < 7)
+					else if (l_FieldType.IsClass && l_FieldType.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(l_FieldType) && !typeof(Delegate).IsAssignableFrom(l_FieldType) && l_FieldType != typeof(string) && a_Depth < 7)
 					{
 						l_Value = Activator.CreateInstance(l_FieldType, true);
 						FillSerializedDefaults(l_Value, l_FieldType, a_Depth + 1);

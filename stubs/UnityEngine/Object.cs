@@ -205,7 +205,7 @@ namespace UnityEngine
 				{
 					if (l_IsEngineType || l_Field.IsPublic || l_Field.IsDefined(typeof(SerializeField), false))
 					{
-						if (!l_Field.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(l_Field.FieldType))
+						if (!l_Field.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(l_Field.FieldType))
 						{
 							l_Field.SetValue(a_Target, CopyValue(l_Field.GetValue(a_Source), a_Copies, a_Depth));
 						}
@@ -245,7 +245,7 @@ namespace UnityEngine
 				}
 				return l_List;
 			}
-			if (l_Type.IsClass && l_Type.IsSerializable && !(a_Value is string) && !(a_Value is Delegate))
+			if (l_Type.IsClass && l_Type.IsDefined(typeof(SerializableAttribute), false) && !(a_Value is string) && !(a_Value is Delegate))
 			{
 				object l_Clone = Activator.CreateInstance(l_Type, true);
 				CopyFields(a_Value, l_Clone, l_Type, a_Copies, a_Depth + 1);
