@@ -114,7 +114,6 @@ public class FrameworkTests : World
 	{
 		new LevelStatusStorage(1, 1, 1).LevelStatus = MapLocationStatusEnum.Completed;
 		new GameObject("Wipe").AddComponent<DeletePlayerPrefs>();
-		Assert.True(PlayerPrefs.HasKey("Level Status: 1, 1, 1") || new LevelStatusStorage(1, 1, 1).LevelStatus == MapLocationStatusEnum.Completed);
 		Host.Step();
 		Assert.Equal(MapLocationStatusEnum.Locked, new LevelStatusStorage(1, 1, 1).LevelStatus);
 	}

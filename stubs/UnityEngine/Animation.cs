@@ -38,9 +38,24 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class AnimationState
 	{
+		/// <summary>
+		/// The clip.
+		/// </summary>
 		public AnimationClip clip;
+
+		/// <summary>
+		/// The name it is played by.
+		/// </summary>
 		public string name;
+
+		/// <summary>
+		/// How fast it plays.
+		/// </summary>
 		public float speed = 1.0f;
+
+		/// <summary>
+		/// What it does at its end; Default takes the Animation's.
+		/// </summary>
 		public WrapMode wrapMode;
 
 		/// <summary>
@@ -57,8 +72,19 @@ namespace UnityEngine
 	/// </summary>
 	public class Animation : Behaviour, IEnumerable
 	{
+		/// <summary>
+		/// The default clip.
+		/// </summary>
 		public AnimationClip clip;
+
+		/// <summary>
+		/// What the clips do at their end.
+		/// </summary>
 		public WrapMode wrapMode;
+
+		/// <summary>
+		/// Whether the default clip plays when the component is enabled.
+		/// </summary>
 		public bool playAutomatically = true;
 		private List<AnimationState> m_States = new List<AnimationState>();
 		private AnimationState m_Playing;
@@ -105,14 +131,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Whether the clip of that name plays.
-		/// </summary>
-		public bool IsPlaying(string a_Name)
-		{
-			return isPlaying && m_Playing.name == a_Name;
-		}
-
-		/// <summary>
 		/// Plays the default clip.
 		/// </summary>
 		public bool Play()
@@ -149,14 +167,6 @@ namespace UnityEngine
 		public void CrossFade(string a_Name)
 		{
 			Play(a_Name);
-		}
-
-		/// <summary>
-		/// Stops every clip.
-		/// </summary>
-		public void Stop()
-		{
-			m_Playing = null;
 		}
 
 		/// <summary>

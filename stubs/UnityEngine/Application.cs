@@ -65,14 +65,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Writes a warning to the log.
-		/// </summary>
-		public static void LogWarning(object a_Message)
-		{
-			Host.log.Add("Warning: " + a_Message);
-		}
-
-		/// <summary>
 		/// Writes an error to the log.
 		/// </summary>
 		public static void LogError(object a_Message)
@@ -120,14 +112,6 @@ namespace UnityEngine
 		public static void SetFloat(string a_Key, float a_Value)
 		{
 			s_Values[a_Key] = a_Value;
-		}
-
-		/// <summary>
-		/// Whether anything is stored under the key.
-		/// </summary>
-		public static bool HasKey(string a_Key)
-		{
-			return s_Values.ContainsKey(a_Key);
 		}
 
 		/// <summary>

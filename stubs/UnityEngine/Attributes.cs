@@ -13,7 +13,15 @@ namespace UnityEngine
 		/// The required component types.
 		/// </summary>
 		public Type m_Type0;
+
+		/// <summary>
+		/// The second required type, or null.
+		/// </summary>
 		public Type m_Type1;
+
+		/// <summary>
+		/// The third required type, or null.
+		/// </summary>
 		public Type m_Type2;
 
 		/// <summary>

@@ -44,12 +44,39 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class PlayedSound
 	{
+		/// <summary>
+		/// The source asked to play.
+		/// </summary>
 		public AudioSource source;
+
+		/// <summary>
+		/// The clip played.
+		/// </summary>
 		public AudioClip clip;
+
+		/// <summary>
+		/// The volume it was played at.
+		/// </summary>
 		public float volume;
+
+		/// <summary>
+		/// The pitch it was played at.
+		/// </summary>
 		public float pitch;
+
+		/// <summary>
+		/// Whether it loops.
+		/// </summary>
 		public bool loop;
+
+		/// <summary>
+		/// Whether it was a PlayOneShot.
+		/// </summary>
 		public bool oneShot;
+
+		/// <summary>
+		/// When, in unscaled seconds.
+		/// </summary>
 		public float time;
 	}
 
@@ -58,15 +85,44 @@ namespace UnityEngine
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
+		/// <summary>
+		/// The clip Play plays.
+		/// </summary>
 		public AudioClip clip;
+
+		/// <summary>
+		/// The volume, 0 to 1.
+		/// </summary>
 		public float volume = 1.0f;
+
+		/// <summary>
+		/// The pitch.
+		/// </summary>
 		public float pitch = 1.0f;
+
+		/// <summary>
+		/// Whether the clip loops.
+		/// </summary>
 		public bool loop;
+
+		/// <summary>
+		/// Whether the clip plays when the source is enabled.
+		/// </summary>
 		public bool playOnAwake = true;
-		public bool mute;
+
+		/// <summary>
+		/// How the volume falls with distance.
+		/// </summary>
 		public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
-		public float minDistance = 1.0f;
+
+		/// <summary>
+		/// Where the linear rolloff reaches silence.
+		/// </summary>
 		public float maxDistance = 500.0f;
+
+		/// <summary>
+		/// How much motion shifts the pitch.
+		/// </summary>
 		public float dopplerLevel = 1.0f;
 		private bool m_IsPlaying;
 		private float m_StartTime;

@@ -40,15 +40,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The GameObject's tag.
-		/// </summary>
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
-
-		/// <summary>
 		/// The GameObject's Rigidbody, or null.
 		/// </summary>
 		public Rigidbody rigidbody
@@ -272,14 +263,6 @@ namespace UnityEngine
 					l_Coroutine.m_IsDone = true;
 				}
 			}
-		}
-
-		/// <summary>
-		/// Writes a line to the log.
-		/// </summary>
-		public static void print(object a_Message)
-		{
-			Debug.Log(a_Message);
 		}
 
 		/// <summary>

@@ -14,12 +14,40 @@ namespace UnityEngine
 		/// Button, Toggle, Label, Box, Slider, Texture or ScrollView.
 		/// </summary>
 		public string kind;
+
+		/// <summary>
+		/// Its text (a Box or Texture: the image's name).
+		/// </summary>
 		public string text;
+
+		/// <summary>
+		/// The name SetNextControlName gave it, or null.
+		/// </summary>
 		public string controlName;
+
+		/// <summary>
+		/// A slider's value, a toggle's 1 or 0, a scroll view's y, a texture's alpha.
+		/// </summary>
 		public float value;
+
+		/// <summary>
+		/// Its rectangle, before the matrix.
+		/// </summary>
 		public Rect rect;
+
+		/// <summary>
+		/// GUI.matrix when it was drawn.
+		/// </summary>
 		public Matrix4x4 matrix;
+
+		/// <summary>
+		/// GUI.color when it was drawn.
+		/// </summary>
 		public Color color;
+
+		/// <summary>
+		/// Whether FocusControl named it.
+		/// </summary>
 		public bool isFocused;
 	}
 
@@ -38,8 +66,10 @@ namespace UnityEngine
 	/// </summary>
 	public class GUIContent
 	{
+		/// <summary>
+		/// The text.
+		/// </summary>
 		public string text = "";
-		public Texture image;
 
 		/// <summary>
 		/// Empty content.
@@ -69,8 +99,6 @@ namespace UnityEngine
 		public const float c_CharacterWidth = 10.0f;
 		public const float c_LineHeight = 20.0f;
 
-		public int fontSize;
-		public bool wordWrap;
 
 		/// <summary>
 		/// The size of the text on one line per line break.
@@ -354,10 +382,29 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>
+		/// Starts a row.
+		/// </summary>
 		public static void BeginHorizontal(params GUILayoutOption[] a_Options) { }
+
+		/// <summary>
+		/// Ends the row.
+		/// </summary>
 		public static void EndHorizontal() { }
+
+		/// <summary>
+		/// Starts a column.
+		/// </summary>
 		public static void BeginVertical(params GUILayoutOption[] a_Options) { }
+
+		/// <summary>
+		/// Ends the column.
+		/// </summary>
 		public static void EndVertical() { }
+
+		/// <summary>
+		/// Space that fills what is left.
+		/// </summary>
 		public static void FlexibleSpace() { }
 
 		/// <summary>

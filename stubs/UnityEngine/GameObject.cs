@@ -21,11 +21,6 @@ namespace UnityEngine
 		public int layer;
 
 		/// <summary>
-		/// The object's tag.
-		/// </summary>
-		public string tag = "Untagged";
-
-		/// <summary>
 		/// A new, active object with a Transform, in the scene.
 		/// </summary>
 		public GameObject() : this("New Game Object")
@@ -297,7 +292,6 @@ namespace UnityEngine
 			GameObject l_Copy = new GameObject(name);
 			l_Copy.m_ActiveSelf = a_Parent == null ? false : m_ActiveSelf;
 			l_Copy.layer = layer;
-			l_Copy.tag = tag;
 			a_Copies[this] = l_Copy;
 			a_Copies[m_Transform] = l_Copy.m_Transform;
 			l_Copy.m_Transform.SetParent(a_Parent);

@@ -88,22 +88,6 @@ namespace UnityEngine
 			return l_Value;
 		}
 
-		/// <summary>
-		/// Whether the mouse button is held.
-		/// </summary>
-		public static bool GetMouseButton(int a_Button)
-		{
-			return GetKey(KeyCode.Mouse0 + a_Button);
-		}
-
-		/// <summary>
-		/// Whether the mouse button was pressed this frame.
-		/// </summary>
-		public static bool GetMouseButtonDown(int a_Button)
-		{
-			return GetKeyDown(KeyCode.Mouse0 + a_Button);
-		}
-
 		private static KeyCode[] ButtonKeys(string a_ButtonName)
 		{
 			switch (a_ButtonName)

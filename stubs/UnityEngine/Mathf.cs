@@ -8,25 +8,84 @@ namespace UnityEngine
 	/// </summary>
 	public static class Mathf
 	{
+		/// <summary>
+		/// π.
+		/// </summary>
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
-		public const float Deg2Rad = PI / 180.0f;
-		public const float Rad2Deg = 180.0f / PI;
-		public const float Epsilon = float.Epsilon;
 
+		/// <summary>
+		/// Positive infinity.
+		/// </summary>
+		public const float Infinity = float.PositiveInfinity;
+
+		/// <summary>
+		/// Degrees to radians.
+		/// </summary>
+		public const float Deg2Rad = PI / 180.0f;
+
+		/// <summary>
+		/// Radians to degrees.
+		/// </summary>
+		public const float Rad2Deg = 180.0f / PI;
+
+		/// <summary>
+		/// The absolute value.
+		/// </summary>
 		public static float Abs(float a_Value) { return Math.Abs(a_Value); }
+
+		/// <summary>
+		/// The absolute value.
+		/// </summary>
 		public static int Abs(int a_Value) { return Math.Abs(a_Value); }
+
+		/// <summary>
+		/// The square root.
+		/// </summary>
 		public static float Sqrt(float a_Value) { return (float)Math.Sqrt(a_Value); }
+
+		/// <summary>
+		/// The sine of radians.
+		/// </summary>
 		public static float Sin(float a_Value) { return (float)Math.Sin(a_Value); }
+
+		/// <summary>
+		/// The cosine of radians.
+		/// </summary>
 		public static float Cos(float a_Value) { return (float)Math.Cos(a_Value); }
+
+		/// <summary>
+		/// The arc cosine in radians.
+		/// </summary>
 		public static float Acos(float a_Value) { return (float)Math.Acos(a_Value); }
+
+		/// <summary>
+		/// The angle in radians of (x, y).
+		/// </summary>
 		public static float Atan2(float a_Y, float a_X) { return (float)Math.Atan2(a_Y, a_X); }
-		public static float Pow(float a_Value, float a_Power) { return (float)Math.Pow(a_Value, a_Power); }
-		public static float Sign(float a_Value) { return a_Value >= 0.0f ? 1.0f : -1.0f; }
+
+		/// <summary>
+		/// The smaller.
+		/// </summary>
 		public static float Min(float a_Left, float a_Right) { return a_Left < a_Right ? a_Left : a_Right; }
+
+		/// <summary>
+		/// The smaller.
+		/// </summary>
 		public static int Min(int a_Left, int a_Right) { return a_Left < a_Right ? a_Left : a_Right; }
+
+		/// <summary>
+		/// The larger.
+		/// </summary>
 		public static float Max(float a_Left, float a_Right) { return a_Left > a_Right ? a_Left : a_Right; }
+
+		/// <summary>
+		/// The larger.
+		/// </summary>
 		public static int Max(int a_Left, int a_Right) { return a_Left > a_Right ? a_Left : a_Right; }
+
+		/// <summary>
+		/// The largest.
+		/// </summary>
 		public static float Max(params float[] a_Values)
 		{
 			float l_Max = a_Values[0];
@@ -36,13 +95,35 @@ namespace UnityEngine
 			}
 			return l_Max;
 		}
+
+		/// <summary>
+		/// The value within [a_Min, a_Max].
+		/// </summary>
 		public static float Clamp(float a_Value, float a_Min, float a_Max) { return a_Value < a_Min ? a_Min : (a_Value > a_Max ? a_Max : a_Value); }
+
+		/// <summary>
+		/// The value within [a_Min, a_Max].
+		/// </summary>
 		public static int Clamp(int a_Value, int a_Min, int a_Max) { return a_Value < a_Min ? a_Min : (a_Value > a_Max ? a_Max : a_Value); }
+
+		/// <summary>
+		/// The value within [0, 1].
+		/// </summary>
 		public static float Clamp01(float a_Value) { return Clamp(a_Value, 0.0f, 1.0f); }
-		public static float Lerp(float a_From, float a_To, float a_Value) { return a_From + (a_To - a_From) * Clamp01(a_Value); }
+
+		/// <summary>
+		/// The value wrapped into [0, a_Length).
+		/// </summary>
 		public static float Repeat(float a_Value, float a_Length) { return a_Value - (float)Math.Floor(a_Value / a_Length) * a_Length; }
+
+		/// <summary>
+		/// The nearest int, halves to even.
+		/// </summary>
 		public static int RoundToInt(float a_Value) { return (int)Math.Round(a_Value, MidpointRounding.ToEven); }
-		public static int FloorToInt(float a_Value) { return (int)Math.Floor(a_Value); }
+
+		/// <summary>
+		/// Whether the two are equal within a small relative tolerance.
+		/// </summary>
 		public static bool Approximately(float a_Left, float a_Right)
 		{
 			return Abs(a_Right - a_Left) < Max(1e-6f * Max(Abs(a_Left), Abs(a_Right)), 1.1754944E-38f * 8.0f);
@@ -95,19 +176,21 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>
+		/// Opaque white.
+		/// </summary>
 		public static Color white { get { return new Color(1.0f, 1.0f, 1.0f, 1.0f); } }
-		public static Color black { get { return new Color(0.0f, 0.0f, 0.0f, 1.0f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1.0f); } }
-		public static Color clear { get { return new Color(0.0f, 0.0f, 0.0f, 0.0f); } }
 
 		/// <summary>
-		/// Interpolates the components.
+		/// Opaque grey.
 		/// </summary>
-		public static Color Lerp(Color a_From, Color a_To, float a_Value)
-		{
-			float l_Value = Mathf.Clamp01(a_Value);
-			return new Color(a_From.r + (a_To.r - a_From.r) * l_Value, a_From.g + (a_To.g - a_From.g) * l_Value, a_From.b + (a_To.b - a_From.b) * l_Value, a_From.a + (a_To.a - a_From.a) * l_Value);
-		}
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1.0f); } }
+
+		/// <summary>
+		/// Fully transparent.
+		/// </summary>
+		public static Color clear { get { return new Color(0.0f, 0.0f, 0.0f, 0.0f); } }
+
 	}
 
 	/// <summary>
@@ -131,10 +214,29 @@ namespace UnityEngine
 			height = a_Height;
 		}
 
+		/// <summary>
+		/// The left edge; setting it keeps the right edge.
+		/// </summary>
 		public float xMin { get { return x; } set { width += x - value; x = value; } }
+
+		/// <summary>
+		/// The top edge; setting it keeps the bottom edge.
+		/// </summary>
 		public float yMin { get { return y; } set { height += y - value; y = value; } }
+
+		/// <summary>
+		/// The right edge.
+		/// </summary>
 		public float xMax { get { return x + width; } set { width = value - x; } }
+
+		/// <summary>
+		/// The bottom edge.
+		/// </summary>
 		public float yMax { get { return y + height; } set { height = value - y; } }
+
+		/// <summary>
+		/// The centre.
+		/// </summary>
 		public Vector2 center { get { return new Vector2(x + 0.5f * width, y + 0.5f * height); } }
 
 		/// <summary>
@@ -172,7 +274,14 @@ namespace UnityEngine
 		/// </summary>
 		public int value;
 
+		/// <summary>
+		/// The bits.
+		/// </summary>
 		public static implicit operator int(LayerMask a_Mask) { return a_Mask.value; }
+
+		/// <summary>
+		/// A mask of those bits.
+		/// </summary>
 		public static implicit operator LayerMask(int a_Value) { LayerMask l_Mask; l_Mask.value = a_Value; return l_Mask; }
 	}
 }

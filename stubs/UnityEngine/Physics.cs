@@ -20,13 +20,44 @@ namespace UnityEngine
 	/// </summary>
 	public class Rigidbody : Component
 	{
+		/// <summary>
+		/// Linear velocity.
+		/// </summary>
 		public Vector3 velocity;
+
+		/// <summary>
+		/// Angular velocity in radians per second.
+		/// </summary>
 		public Vector3 angularVelocity;
+
+		/// <summary>
+		/// Mass.
+		/// </summary>
 		public float mass = 1.0f;
+
+		/// <summary>
+		/// Whether only the transform moves it.
+		/// </summary>
 		public bool isKinematic;
+
+		/// <summary>
+		/// Whether gravity would act on it.
+		/// </summary>
 		public bool useGravity = true;
+
+		/// <summary>
+		/// Centre of mass in local space.
+		/// </summary>
 		public Vector3 centerOfMass;
+
+		/// <summary>
+		/// Linear speed below which it would sleep.
+		/// </summary>
 		public float sleepVelocity = 0.14f;
+
+		/// <summary>
+		/// Angular speed below which it would sleep.
+		/// </summary>
 		public float sleepAngularVelocity = 0.14f;
 
 		/// <summary>
@@ -94,7 +125,14 @@ namespace UnityEngine
 	/// </summary>
 	public class Collider : Component
 	{
+		/// <summary>
+		/// Whether it is a trigger.
+		/// </summary>
 		public bool isTrigger;
+
+		/// <summary>
+		/// Its surface.
+		/// </summary>
 		public PhysicMaterial sharedMaterial;
 		private bool m_Enabled = true;
 
@@ -136,7 +174,14 @@ namespace UnityEngine
 	/// </summary>
 	public class SphereCollider : Collider
 	{
+		/// <summary>
+		/// Centre in local space.
+		/// </summary>
 		public Vector3 center;
+
+		/// <summary>
+		/// Radius in local space.
+		/// </summary>
 		public float radius = 0.5f;
 
 		internal override float Intersect(Ray a_Ray, float a_Radius)
@@ -161,7 +206,14 @@ namespace UnityEngine
 	/// </summary>
 	public class BoxCollider : Collider
 	{
+		/// <summary>
+		/// Centre in local space.
+		/// </summary>
 		public Vector3 center;
+
+		/// <summary>
+		/// Size in local space.
+		/// </summary>
 		public Vector3 size = Vector3.one;
 
 		internal override float Intersect(Ray a_Ray, float a_Radius)
@@ -247,9 +299,24 @@ namespace UnityEngine
 	/// </summary>
 	public struct RaycastHit
 	{
+		/// <summary>
+		/// Where the ray hit.
+		/// </summary>
 		public Vector3 point;
+
+		/// <summary>
+		/// How far along the ray.
+		/// </summary>
 		public float distance;
+
+		/// <summary>
+		/// The collider hit.
+		/// </summary>
 		public Collider collider;
+
+		/// <summary>
+		/// The mesh triangle hit (mesh colliders only).
+		/// </summary>
 		public int triangleIndex;
 
 		/// <summary>
@@ -266,10 +333,15 @@ namespace UnityEngine
 	/// </summary>
 	public struct ContactPoint
 	{
+		/// <summary>
+		/// Where the contact is.
+		/// </summary>
 		public Vector3 point;
+
+		/// <summary>
+		/// The contact normal.
+		/// </summary>
 		public Vector3 normal;
-		public Collider thisCollider;
-		public Collider otherCollider;
 	}
 
 	/// <summary>
@@ -277,9 +349,24 @@ namespace UnityEngine
 	/// </summary>
 	public class Collision
 	{
+		/// <summary>
+		/// The other collider.
+		/// </summary>
 		public Collider collider;
+
+		/// <summary>
+		/// The relative velocity of the two.
+		/// </summary>
 		public Vector3 relativeVelocity;
+
+		/// <summary>
+		/// The sum of the impact forces.
+		/// </summary>
 		public Vector3 impactForceSum;
+
+		/// <summary>
+		/// The contacts.
+		/// </summary>
 		public ContactPoint[] contacts = new ContactPoint[0];
 
 		/// <summary>
@@ -398,8 +485,14 @@ namespace UnityEngine
 	/// </summary>
 	public struct JointSpring
 	{
+		/// <summary>
+		/// The spring force.
+		/// </summary>
 		public float spring;
-		public float damper;
+
+		/// <summary>
+		/// The angle it pulls to.
+		/// </summary>
 		public float targetPosition;
 	}
 
@@ -408,9 +501,6 @@ namespace UnityEngine
 	/// </summary>
 	public struct JointMotor
 	{
-		public float targetVelocity;
-		public float force;
-		public bool freeSpin;
 	}
 
 	/// <summary>
@@ -418,10 +508,15 @@ namespace UnityEngine
 	/// </summary>
 	public struct JointLimits
 	{
+		/// <summary>
+		/// The lower limit.
+		/// </summary>
 		public float min;
+
+		/// <summary>
+		/// The upper limit.
+		/// </summary>
 		public float max;
-		public float minBounce;
-		public float maxBounce;
 	}
 
 	/// <summary>
@@ -429,11 +524,10 @@ namespace UnityEngine
 	/// </summary>
 	public class Joint : Component
 	{
-		public Rigidbody connectedBody;
+		/// <summary>
+		/// The anchor in local space.
+		/// </summary>
 		public Vector3 anchor;
-		public Vector3 axis = Vector3.right;
-		public float breakForce = Mathf.Infinity;
-		public float breakTorque = Mathf.Infinity;
 	}
 
 	/// <summary>
@@ -441,11 +535,34 @@ namespace UnityEngine
 	/// </summary>
 	public class HingeJoint : Joint
 	{
+		/// <summary>
+		/// The motor.
+		/// </summary>
 		public JointMotor motor;
+
+		/// <summary>
+		/// The spring.
+		/// </summary>
 		public JointSpring spring;
+
+		/// <summary>
+		/// The limits.
+		/// </summary>
 		public JointLimits limits;
+
+		/// <summary>
+		/// Whether the motor runs.
+		/// </summary>
 		public bool useMotor;
+
+		/// <summary>
+		/// Whether the spring pulls.
+		/// </summary>
 		public bool useSpring;
+
+		/// <summary>
+		/// Whether the limits hold.
+		/// </summary>
 		public bool useLimits;
 	}
 
@@ -464,12 +581,39 @@ namespace UnityEngine
 	/// </summary>
 	public class ConfigurableJoint : Joint
 	{
+		/// <summary>
+		/// Motion along x.
+		/// </summary>
 		public ConfigurableJointMotion xMotion = ConfigurableJointMotion.Free;
+
+		/// <summary>
+		/// Motion along y.
+		/// </summary>
 		public ConfigurableJointMotion yMotion = ConfigurableJointMotion.Free;
+
+		/// <summary>
+		/// Motion along z.
+		/// </summary>
 		public ConfigurableJointMotion zMotion = ConfigurableJointMotion.Free;
+
+		/// <summary>
+		/// Rotation about x.
+		/// </summary>
 		public ConfigurableJointMotion angularXMotion = ConfigurableJointMotion.Free;
+
+		/// <summary>
+		/// Rotation about y.
+		/// </summary>
 		public ConfigurableJointMotion angularYMotion = ConfigurableJointMotion.Free;
+
+		/// <summary>
+		/// Rotation about z.
+		/// </summary>
 		public ConfigurableJointMotion angularZMotion = ConfigurableJointMotion.Free;
+
+		/// <summary>
+		/// Whether the axes are the world's.
+		/// </summary>
 		public bool configuredInWorldSpace;
 	}
 }

@@ -126,14 +126,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Same as Lerp here.
-		/// </summary>
-		public static Quaternion Slerp(Quaternion a_From, Quaternion a_To, float a_Value)
-		{
-			return Lerp(a_From, a_To, a_Value);
-		}
-
-		/// <summary>
 		/// a_Right, then a_Left.
 		/// </summary>
 		public static Quaternion operator *(Quaternion a_Left, Quaternion a_Right)
@@ -155,7 +147,14 @@ namespace UnityEngine
 			return a_Vector + a_Rotation.w * l_T + Vector3.Cross(l_Axis, l_T);
 		}
 
+		/// <summary>
+		/// Whether the two are the same rotation.
+		/// </summary>
 		public static bool operator ==(Quaternion a_Left, Quaternion a_Right) { return Dot(a_Left, a_Right) > 0.999999f; }
+
+		/// <summary>
+		/// Whether the two differ.
+		/// </summary>
 		public static bool operator !=(Quaternion a_Left, Quaternion a_Right) { return !(a_Left == a_Right); }
 
 		/// <summary>

@@ -73,8 +73,10 @@ namespace UnityEngine
 	/// </summary>
 	public class Material : Object
 	{
+		/// <summary>
+		/// The colour.
+		/// </summary>
 		public Color color = Color.white;
-		public Texture mainTexture;
 
 		/// <summary>
 		/// A plain material.
@@ -90,7 +92,6 @@ namespace UnityEngine
 		{
 			name = a_Source.name;
 			color = a_Source.color;
-			mainTexture = a_Source.mainTexture;
 		}
 	}
 
@@ -99,7 +100,14 @@ namespace UnityEngine
 	/// </summary>
 	public class Texture : Object
 	{
+		/// <summary>
+		/// Width in pixels.
+		/// </summary>
 		public int width;
+
+		/// <summary>
+		/// Height in pixels.
+		/// </summary>
 		public int height;
 	}
 
@@ -137,6 +145,9 @@ namespace UnityEngine
 	/// </summary>
 	public class Renderer : Component
 	{
+		/// <summary>
+		/// Whether it shows.
+		/// </summary>
 		public bool enabled = true;
 		private Material[] m_Materials = new Material[1];
 		private bool m_OwnsMaterial;
@@ -171,14 +182,6 @@ namespace UnityEngine
 			set { material = value; }
 		}
 
-		/// <summary>
-		/// Every material.
-		/// </summary>
-		public Material[] materials
-		{
-			get { return m_Materials; }
-			set { m_Materials = value; }
-		}
 	}
 
 	/// <summary>
@@ -193,6 +196,9 @@ namespace UnityEngine
 	/// </summary>
 	public class SkinnedMeshRenderer : Renderer
 	{
+		/// <summary>
+		/// The mesh.
+		/// </summary>
 		public Mesh sharedMesh;
 	}
 
@@ -201,6 +207,9 @@ namespace UnityEngine
 	/// </summary>
 	public class MeshFilter : Component
 	{
+		/// <summary>
+		/// The mesh, shared.
+		/// </summary>
 		public Mesh sharedMesh;
 
 		/// <summary>
@@ -225,21 +234,25 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class Mesh : Object
 	{
+		/// <summary>
+		/// The vertices.
+		/// </summary>
 		public Vector3[] vertices = new Vector3[0];
-		public int[] triangles = new int[0];
-		public Vector3[] normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
 
 		/// <summary>
-		/// Empties the mesh.
+		/// Three vertex indices per triangle.
 		/// </summary>
-		public void Clear()
-		{
-			vertices = new Vector3[0];
-			triangles = new int[0];
-			normals = new Vector3[0];
-			uv = new Vector2[0];
-		}
+		public int[] triangles = new int[0];
+
+		/// <summary>
+		/// One normal per vertex.
+		/// </summary>
+		public Vector3[] normals = new Vector3[0];
+
+		/// <summary>
+		/// One texture coordinate per vertex.
+		/// </summary>
+		public Vector2[] uv = new Vector2[0];
 
 		/// <summary>
 		/// Recomputes the bounds (nothing to keep here).
@@ -254,6 +267,9 @@ namespace UnityEngine
 	/// </summary>
 	public class TextMesh : Component
 	{
+		/// <summary>
+		/// The text shown.
+		/// </summary>
 		public string text = "";
 	}
 
@@ -286,7 +302,14 @@ namespace UnityEngine
 	/// </summary>
 	public class ParticleEmitter : Component
 	{
+		/// <summary>
+		/// Whether it emits on its own.
+		/// </summary>
 		public bool emit = true;
+
+		/// <summary>
+		/// How long a particle lives.
+		/// </summary>
 		public float maxEnergy = 1.0f;
 		private int m_ParticleCount;
 		private float m_EmitTime;
@@ -314,6 +337,9 @@ namespace UnityEngine
 	/// </summary>
 	public class ParticleAnimator : Component
 	{
+		/// <summary>
+		/// The five colours a particle passes through.
+		/// </summary>
 		public Color[] colorAnimation = new Color[5];
 	}
 

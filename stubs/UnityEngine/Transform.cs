@@ -117,17 +117,20 @@ namespace UnityEngine
 			get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); }
 		}
 
+		/// <summary>
+		/// The local z axis in world space.
+		/// </summary>
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		/// <summary>
-		/// The number of children.
+		/// The local y axis in world space.
 		/// </summary>
-		public int childCount
-		{
-			get { return m_Children.Count; }
-		}
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		/// <summary>
+		/// The local x axis in world space.
+		/// </summary>
+		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		/// <summary>
 		/// The number of children.
@@ -170,14 +173,6 @@ namespace UnityEngine
 			Vector3 l_Point = m_Parent == null ? a_Point : m_Parent.InverseTransformPoint(a_Point);
 			Vector3 l_Local = Quaternion.Inverse(localRotation) * (l_Point - localPosition);
 			return new Vector3(l_Local.x / localScale.x, l_Local.y / localScale.y, l_Local.z / localScale.z);
-		}
-
-		/// <summary>
-		/// A local direction in world space (rotation only).
-		/// </summary>
-		public Vector3 TransformDirection(Vector3 a_Direction)
-		{
-			return rotation * a_Direction;
 		}
 
 		/// <summary>

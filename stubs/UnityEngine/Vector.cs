@@ -33,14 +33,49 @@ namespace UnityEngine
 		/// </summary>
 		public float magnitude { get { return Mathf.Sqrt(x * x + y * y); } }
 
+		/// <summary>
+		/// The sum.
+		/// </summary>
 		public static Vector2 operator +(Vector2 a_Left, Vector2 a_Right) { return new Vector2(a_Left.x + a_Right.x, a_Left.y + a_Right.y); }
+
+		/// <summary>
+		/// The difference.
+		/// </summary>
 		public static Vector2 operator -(Vector2 a_Left, Vector2 a_Right) { return new Vector2(a_Left.x - a_Right.x, a_Left.y - a_Right.y); }
+
+		/// <summary>
+		/// Scaled.
+		/// </summary>
 		public static Vector2 operator *(Vector2 a_Vector, float a_Factor) { return new Vector2(a_Vector.x * a_Factor, a_Vector.y * a_Factor); }
+
+		/// <summary>
+		/// Scaled.
+		/// </summary>
 		public static Vector2 operator *(float a_Factor, Vector2 a_Vector) { return a_Vector * a_Factor; }
+
+		/// <summary>
+		/// Divided.
+		/// </summary>
 		public static Vector2 operator /(Vector2 a_Vector, float a_Divisor) { return new Vector2(a_Vector.x / a_Divisor, a_Vector.y / a_Divisor); }
+
+		/// <summary>
+		/// Equality within a small tolerance.
+		/// </summary>
 		public static bool operator ==(Vector2 a_Left, Vector2 a_Right) { return (a_Left - a_Right).magnitude < 1e-5f; }
+
+		/// <summary>
+		/// Inequality.
+		/// </summary>
 		public static bool operator !=(Vector2 a_Left, Vector2 a_Right) { return !(a_Left == a_Right); }
+
+		/// <summary>
+		/// x and y of the vector.
+		/// </summary>
 		public static implicit operator Vector2(Vector3 a_Vector) { return new Vector2(a_Vector.x, a_Vector.y); }
+
+		/// <summary>
+		/// The vector with z 0.
+		/// </summary>
 		public static implicit operator Vector3(Vector2 a_Vector) { return new Vector3(a_Vector.x, a_Vector.y, 0.0f); }
 
 		/// <summary>
@@ -89,14 +124,40 @@ namespace UnityEngine
 			z = 0.0f;
 		}
 
+		/// <summary>
+		/// (0, 0, 0).
+		/// </summary>
 		public static Vector3 zero { get { return new Vector3(0.0f, 0.0f, 0.0f); } }
+
+		/// <summary>
+		/// (1, 1, 1).
+		/// </summary>
 		public static Vector3 one { get { return new Vector3(1.0f, 1.0f, 1.0f); } }
+
+		/// <summary>
+		/// (0, 1, 0).
+		/// </summary>
 		public static Vector3 up { get { return new Vector3(0.0f, 1.0f, 0.0f); } }
+
+		/// <summary>
+		/// (0, -1, 0).
+		/// </summary>
 		public static Vector3 down { get { return new Vector3(0.0f, -1.0f, 0.0f); } }
+
+		/// <summary>
+		/// (-1, 0, 0).
+		/// </summary>
 		public static Vector3 left { get { return new Vector3(-1.0f, 0.0f, 0.0f); } }
+
+		/// <summary>
+		/// (1, 0, 0).
+		/// </summary>
 		public static Vector3 right { get { return new Vector3(1.0f, 0.0f, 0.0f); } }
+
+		/// <summary>
+		/// (0, 0, 1).
+		/// </summary>
 		public static Vector3 forward { get { return new Vector3(0.0f, 0.0f, 1.0f); } }
-		public static Vector3 back { get { return new Vector3(0.0f, 0.0f, -1.0f); } }
 
 		/// <summary>
 		/// The component of that index (0 x, 1 y, 2 z).
@@ -142,36 +203,81 @@ namespace UnityEngine
 			this = normalized;
 		}
 
+		/// <summary>
+		/// The dot product.
+		/// </summary>
 		public static float Dot(Vector3 a_Left, Vector3 a_Right) { return a_Left.x * a_Right.x + a_Left.y * a_Right.y + a_Left.z * a_Right.z; }
+
+		/// <summary>
+		/// The cross product.
+		/// </summary>
 		public static Vector3 Cross(Vector3 a_Left, Vector3 a_Right)
 		{
 			return new Vector3(a_Left.y * a_Right.z - a_Left.z * a_Right.y, a_Left.z * a_Right.x - a_Left.x * a_Right.z, a_Left.x * a_Right.y - a_Left.y * a_Right.x);
 		}
+
+		/// <summary>
+		/// The distance between the two points.
+		/// </summary>
 		public static float Distance(Vector3 a_Left, Vector3 a_Right) { return (a_Left - a_Right).magnitude; }
+
+		/// <summary>
+		/// The squared length.
+		/// </summary>
 		public static float SqrMagnitude(Vector3 a_Vector) { return a_Vector.sqrMagnitude; }
-		public static float Magnitude(Vector3 a_Vector) { return a_Vector.magnitude; }
-		public static Vector3 Normalize(Vector3 a_Vector) { return a_Vector.normalized; }
+
+		/// <summary>
+		/// The component-wise product.
+		/// </summary>
 		public static Vector3 Scale(Vector3 a_Left, Vector3 a_Right) { return new Vector3(a_Left.x * a_Right.x, a_Left.y * a_Right.y, a_Left.z * a_Right.z); }
-		public static Vector3 Project(Vector3 a_Vector, Vector3 a_Normal) { return a_Normal * (Dot(a_Vector, a_Normal) / Dot(a_Normal, a_Normal)); }
-		public static float Angle(Vector3 a_From, Vector3 a_To)
-		{
-			return Mathf.Acos(Mathf.Clamp(Dot(a_From.normalized, a_To.normalized), -1.0f, 1.0f)) * Mathf.Rad2Deg;
-		}
+
+		/// <summary>
+		/// From a_From to a_To by a_Value, clamped to [0, 1].
+		/// </summary>
 		public static Vector3 Lerp(Vector3 a_From, Vector3 a_To, float a_Value)
 		{
 			a_Value = Mathf.Clamp01(a_Value);
 			return a_From + (a_To - a_From) * a_Value;
 		}
-		public static Vector3 Min(Vector3 a_Left, Vector3 a_Right) { return new Vector3(Mathf.Min(a_Left.x, a_Right.x), Mathf.Min(a_Left.y, a_Right.y), Mathf.Min(a_Left.z, a_Right.z)); }
-		public static Vector3 Max(Vector3 a_Left, Vector3 a_Right) { return new Vector3(Mathf.Max(a_Left.x, a_Right.x), Mathf.Max(a_Left.y, a_Right.y), Mathf.Max(a_Left.z, a_Right.z)); }
 
+		/// <summary>
+		/// The sum.
+		/// </summary>
 		public static Vector3 operator +(Vector3 a_Left, Vector3 a_Right) { return new Vector3(a_Left.x + a_Right.x, a_Left.y + a_Right.y, a_Left.z + a_Right.z); }
+
+		/// <summary>
+		/// The difference.
+		/// </summary>
 		public static Vector3 operator -(Vector3 a_Left, Vector3 a_Right) { return new Vector3(a_Left.x - a_Right.x, a_Left.y - a_Right.y, a_Left.z - a_Right.z); }
+
+		/// <summary>
+		/// The opposite.
+		/// </summary>
 		public static Vector3 operator -(Vector3 a_Vector) { return new Vector3(-a_Vector.x, -a_Vector.y, -a_Vector.z); }
+
+		/// <summary>
+		/// Scaled.
+		/// </summary>
 		public static Vector3 operator *(Vector3 a_Vector, float a_Factor) { return new Vector3(a_Vector.x * a_Factor, a_Vector.y * a_Factor, a_Vector.z * a_Factor); }
+
+		/// <summary>
+		/// Scaled.
+		/// </summary>
 		public static Vector3 operator *(float a_Factor, Vector3 a_Vector) { return a_Vector * a_Factor; }
+
+		/// <summary>
+		/// Divided.
+		/// </summary>
 		public static Vector3 operator /(Vector3 a_Vector, float a_Divisor) { return new Vector3(a_Vector.x / a_Divisor, a_Vector.y / a_Divisor, a_Vector.z / a_Divisor); }
+
+		/// <summary>
+		/// Equality within Unity's tolerance.
+		/// </summary>
 		public static bool operator ==(Vector3 a_Left, Vector3 a_Right) { return (a_Left - a_Right).sqrMagnitude < 9.99999944E-11f; }
+
+		/// <summary>
+		/// Inequality.
+		/// </summary>
 		public static bool operator !=(Vector3 a_Left, Vector3 a_Right) { return !(a_Left == a_Right); }
 
 		/// <summary>
