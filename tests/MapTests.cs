@@ -7,11 +7,6 @@ using Xunit;
 /// </summary>
 public class MapTests : World
 {
-	private static void SetStatus(int a_Level, MapLocationStatusEnum a_Status)
-	{
-		new LevelStatusStorage(CurrentLocationsStorage.CurrentSlot, 1, a_Level).LevelStatus = a_Status;
-	}
-
 	private static MapLocationStatusEnum Status(int a_Level)
 	{
 		return new LevelStatusStorage(CurrentLocationsStorage.CurrentSlot, 1, a_Level).LevelStatus;

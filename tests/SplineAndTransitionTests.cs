@@ -8,16 +8,11 @@ using Xunit;
 /// </summary>
 public class SplineAndTransitionTests : World
 {
-	private static void Complete(int a_Level, MapLocationStatusEnum a_Status)
-	{
-		new LevelStatusStorage(CurrentLocationsStorage.CurrentSlot, 1, a_Level).LevelStatus = a_Status;
-	}
-
 	[Fact]
 	public void AnOpenMapConnectionDrawsItsLineFromLocationToLocation()
 	{
-		Complete(1, MapLocationStatusEnum.Completed);
-		Complete(2, MapLocationStatusEnum.Unlocked);
+		SetStatus(1, MapLocationStatusEnum.Completed);
+		SetStatus(2, MapLocationStatusEnum.Unlocked);
 		Driver.Start(2);
 		Host.Step(3);
 
@@ -37,8 +32,8 @@ public class SplineAndTransitionTests : World
 	[Fact]
 	public void TheMapEggWalksTheConnectionToTheNextLocation()
 	{
-		Complete(1, MapLocationStatusEnum.Completed);
-		Complete(2, MapLocationStatusEnum.Unlocked);
+		SetStatus(1, MapLocationStatusEnum.Completed);
+		SetStatus(2, MapLocationStatusEnum.Unlocked);
 		Driver l_Driver = Driver.Start(2);
 		Run(l_Driver, "wait:30");
 		MapEgg l_Egg = (MapEgg)Object.FindObjectOfType(typeof(MapEgg));

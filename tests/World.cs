@@ -25,6 +25,14 @@ public abstract class World
 	}
 
 	/// <summary>
+	/// Saves the status of a level of map 1 in the current slot.
+	/// </summary>
+	protected static void SetStatus(int a_Level, MapLocationStatusEnum a_Status)
+	{
+		new LevelStatusStorage(CurrentLocationsStorage.CurrentSlot, 1, a_Level).LevelStatus = a_Status;
+	}
+
+	/// <summary>
 	/// Runs the lines through the example's driver, one frame each.
 	/// </summary>
 	protected static void Run(Driver a_Driver, params string[] a_Lines)
