@@ -194,6 +194,13 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		RotatingSoundSourceData l_Data = Scenes.SoundData(new RotatingSoundSourceData(), Scenes.Clip("spin", 1.0f), 1.0f, 9.0f, 1.0f, 2.0f, 0.0f, 1.0f);
 		l_Data.rollOutFactor = 0.5f;
 		l_Sounds.rotatingSoundSourcesData.Add(l_Data);
+		GameObject l_CustomSource = new GameObject("Custom Source");
+		l_CustomSource.SetActive(false);
+		l_CustomSource.AddComponent<AudioSource>().maxDistance = 7.0f;
+		RotatingSoundSourceData l_Custom = Scenes.SoundData(new RotatingSoundSourceData(), Scenes.Clip("whirr", 1.0f), 1.0f, 9.0f, 1.0f, 2.0f, 0.0f, 1.0f);
+		l_Custom.rolloffMode = AudioRolloffMode.Custom;
+		l_Custom.customRolloffAudioSource = l_CustomSource;
+		l_Sounds.rotatingSoundSourcesData.Add(l_Custom);
 		HingeJoint l_Hinge = l_Wheel.AddComponent<HingeJoint>();
 		l_Wheel.AddComponent<GeneratorSound>().generatorSound = Scenes.Clip("generator", 1.0f);
 		new GameObject("Volumes").AddComponent<AudioVolumeManager>();
@@ -206,6 +213,11 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		Host.Step();
 		Assert.True(l_Spin.isPlaying && l_Spin.loop);
 		Assert.Equal(1.375f, l_Spin.pitch, 4);
+		AudioSource l_Whirr = Driver.Find("Custom Source(Clone)").GetComponent<AudioSource>();
+		Assert.Same(l_Wheel.transform, l_Whirr.transform.parent);
+		Assert.Equal(7.0f, l_Whirr.maxDistance);
+		Assert.True(l_Whirr.isPlaying);
+		Assert.Equal("whirr", l_Whirr.clip.name);
 		l_Body.angularVelocity = new Vector3(0, 0, 100);
 		Host.Step();
 		Assert.Equal(2.0f, l_Spin.pitch, 4);
