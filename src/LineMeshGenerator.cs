@@ -8,6 +8,9 @@ public class LineMeshGenerator : MonoBehaviour
 {
 	protected Mesh m_GeneratedMesh;
 
+	/// <summary>
+	/// The mesh the last RecalculateMesh built.
+	/// </summary>
 	public Mesh GeneratedMesh
 	{
 		get

@@ -9,6 +9,9 @@ public class Spline<T> where T : ISplineControlPoint
 {
 	protected List<T> m_ControlPoints = new List<T>();
 
+	/// <summary>
+	/// The control points; Initialize orders them by T.
+	/// </summary>
 	public List<T> ControlPoints
 	{
 		get
@@ -17,6 +20,9 @@ public class Spline<T> where T : ISplineControlPoint
 		}
 	}
 
+	/// <summary>
+	/// The control point with the smallest T.
+	/// </summary>
 	public T FirstControlPoint
 	{
 		get
@@ -25,6 +31,9 @@ public class Spline<T> where T : ISplineControlPoint
 		}
 	}
 
+	/// <summary>
+	/// The control point with the largest T.
+	/// </summary>
 	public T LastControlPoint
 	{
 		get
