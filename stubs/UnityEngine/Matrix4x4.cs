@@ -26,12 +26,6 @@ namespace UnityEngine
 		public float this[int a_Row, int a_Column]
 		{
 			get { return Values[a_Row * 4 + a_Column]; }
-			set
-			{
-				float[] l_Values = (float[])Values.Clone();
-				l_Values[a_Row * 4 + a_Column] = value;
-				m_Values = l_Values;
-			}
 		}
 
 		/// <summary>

@@ -64,6 +64,15 @@ namespace UnityEngine
 		public static Object Instantiate(Object a_Original)
 		{
 			GameObject l_Source = a_Original as GameObject ?? ((Component)a_Original).gameObject;
+			return Instantiate(a_Original, l_Source.transform.position, l_Source.transform.rotation);
+		}
+
+		/// <summary>
+		/// Instantiate, placed at a_Position with a_Rotation before the copy awakes.
+		/// </summary>
+		public static Object Instantiate(Object a_Original, Vector3 a_Position, Quaternion a_Rotation)
+		{
+			GameObject l_Source = a_Original as GameObject ?? ((Component)a_Original).gameObject;
 			Dictionary<Object, Object> l_Copies = new Dictionary<Object, Object>();
 			GameObject l_Copy = l_Source.CloneHierarchy(null, l_Copies);
 			foreach (KeyValuePair<Object, Object> l_Pair in l_Copies)
@@ -74,27 +83,10 @@ namespace UnityEngine
 				}
 			}
 			l_Copy.name = l_Source.name + "(Clone)";
+			l_Copy.transform.position = a_Position;
+			l_Copy.transform.rotation = a_Rotation;
 			l_Copy.SetActive(true);
 			return l_Copies[a_Original];
-		}
-
-		/// <summary>
-		/// Instantiate, placed at a_Position with a_Rotation.
-		/// </summary>
-		public static Object Instantiate(Object a_Original, Vector3 a_Position, Quaternion a_Rotation)
-		{
-			GameObject l_Source = a_Original as GameObject ?? ((Component)a_Original).gameObject;
-			bool l_WasActive = l_Source.activeSelf;
-			l_Source.m_ActiveSelf = false;
-			Vector3 l_Position = l_Source.transform.position;
-			Quaternion l_Rotation = l_Source.transform.rotation;
-			l_Source.transform.position = a_Position;
-			l_Source.transform.rotation = a_Rotation;
-			Object l_Copy = Instantiate(a_Original);
-			l_Source.transform.position = l_Position;
-			l_Source.transform.rotation = l_Rotation;
-			l_Source.m_ActiveSelf = l_WasActive;
-			return l_Copy;
 		}
 
 		/// <summary>

@@ -78,10 +78,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Mathf.Repeat(l_X * Mathf.Rad2Deg, 360.0f), Mathf.Repeat(l_Y * Mathf.Rad2Deg, 360.0f), Mathf.Repeat(l_Z * Mathf.Rad2Deg, 360.0f));
 			}
-			set
-			{
-				this = Euler(value);
-			}
 		}
 
 		/// <summary>

@@ -97,7 +97,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles
 		{
 			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		/// <summary>
@@ -106,7 +105,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles
 		{
 			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
 		}
 
 		/// <summary>
@@ -190,14 +188,6 @@ namespace UnityEngine
 		{
 			Quaternion l_Rotation = Quaternion.AngleAxis(a_Angle, a_Axis);
 			rotation = a_RelativeTo == Space.World ? l_Rotation * rotation : rotation * l_Rotation;
-		}
-
-		/// <summary>
-		/// Rotates a_Angle degrees about a_Axis in local space.
-		/// </summary>
-		public void Rotate(Vector3 a_Axis, float a_Angle)
-		{
-			Rotate(a_Axis, a_Angle, Space.Self);
 		}
 	}
 }

@@ -115,16 +115,6 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// A vector with z 0.
-		/// </summary>
-		public Vector3(float a_X, float a_Y)
-		{
-			x = a_X;
-			y = a_Y;
-			z = 0.0f;
-		}
-
-		/// <summary>
 		/// (0, 0, 0).
 		/// </summary>
 		public static Vector3 zero { get { return new Vector3(0.0f, 0.0f, 0.0f); } }
