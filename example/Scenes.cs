@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Builds and registers the scenes: 0 main menu, 1 map selector, 2 map 1, 3 and 4 its levels 1 and 2.
+/// Builds and registers the scenes: 0 main menu, 1 map selector, 2 map 1, 3 to 5 its levels 1 to 3.
 /// </summary>
 public static class Scenes
 {
@@ -24,6 +24,7 @@ public static class Scenes
 		Host.RegisterScene(2, BuildMap);
 		Host.RegisterScene(3, () => BuildLevel(1));
 		Host.RegisterScene(4, () => BuildLevel(2));
+		Host.RegisterScene(5, () => BuildLevel(3));
 	}
 
 	#region placeholders
@@ -204,7 +205,7 @@ public static class Scenes
 		MapScene l_MapScene = new MapScene();
 		l_MapScene.mapSceneIndex = 2;
 		l_MapScene.levelScenes = new List<LevelScene>();
-		for (int i = 3; i <= 4; ++i)
+		for (int i = 3; i <= 5; ++i)
 		{
 			LevelScene l_LevelScene = new LevelScene();
 			l_LevelScene.levelSceneIndex = i;
@@ -220,7 +221,9 @@ public static class Scenes
 		Child("AudioVolumeManager", null, Vector3.zero).AddComponent<AudioVolumeManager>();
 
 		GameObject l_Music = Inactive("MusicManager", null, Vector3.zero);
-		l_Music.AddComponent<AudioSource>().playOnAwake = false;
+		AudioSource l_MusicSource = l_Music.AddComponent<AudioSource>();
+		l_MusicSource.playOnAwake = false;
+		l_MusicSource.loop = true;
 		l_Music.AddComponent<AudioVolumeController>().audioPlayerType = AudioPlayerEnum.Music;
 		MusicManager l_MusicManager = l_Music.AddComponent<MusicManager>();
 		l_MusicManager.menuMusic = Clip("menu music", 60.0f);
@@ -237,7 +240,8 @@ public static class Scenes
 		l_ResourceManager.featherNeverCollected = PlainMaterial("feather never collected");
 		l_Resources.SetActive(true);
 
-		Child("KongregateManager", null, Vector3.zero).AddComponent<KongregateManager>();
+		// The portal calls back the object that KongregateManager names in its page call.
+		Child("MyUnityObject", null, Vector3.zero).AddComponent<KongregateManager>();
 		Child("GUIManager", null, Vector3.zero).AddComponent<GUIManager>();
 		Child("FadeInOnStart", null, Vector3.zero).AddComponent<FadeInOnStart>();
 
@@ -277,6 +281,7 @@ public static class Scenes
 		l_MapSelector.lockedMaterial = PlainMaterial("locked map");
 		l_Selector.SetActive(true);
 
+		Child("FadeInOnStart", null, Vector3.zero).AddComponent<FadeInOnStart>();
 		Camera(new Vector3(0, 1, -5), false);
 	}
 
@@ -314,7 +319,7 @@ public static class Scenes
 			l_MapConnection.mapLocation2 = l_Locations[i + 1];
 			l_MapConnection.direction1To2 = DirectionEnum.Right;
 			l_MapConnection.direction2To1 = DirectionEnum.Left;
-			l_MapConnection.isDirectional = i == 0;
+			l_MapConnection.isDirectional = true;
 			for (int j = 0; j < 3; ++j)
 			{
 				GameObject l_Point = Child("Control Point " + j, l_Connection.transform, new Vector3(2 * j, 0, j == 1 ? 1 : 0));
@@ -354,7 +359,7 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Scenes 3 and 4: a level of map 1 with its check points, cherries, feathers, finish, hint and menus.
+	/// Scenes 3 to 5: a level of map 1 with its check points, cherries, feathers, finish, hint and menus.
 	/// </summary>
 	public static void BuildLevel(int a_Level)
 	{

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 public class EggNormalCalculator : MonoBehaviour
 {
 	/// <summary>
-	/// Vertices at about radius from origin get their normals pointed straight outward from the
-	/// mesh origin.
+	/// Vertices at about radius from origin get their normals pointed straight outward from
+	/// origin.
 	/// </summary>
 	public Vector3 origin;
 	protected SkinnedMeshRenderer m_MeshRenderer;
@@ -67,9 +67,7 @@ public class EggNormalCalculator : MonoBehaviour
 		foreach (int l_Index in l_Indices)
 		{
 			Vector3 l_Vertex = l_Vertices[l_Index];
-			// The vertex is normalized without subtracting origin, so this matches the sphere
-			// direction only when origin is zero.
-			l_Normals[l_Index] = l_Vertex.normalized;
+			l_Normals[l_Index] = (l_Vertex - origin).normalized;
 		}
 		
 		l_Mesh.normals = l_Normals;

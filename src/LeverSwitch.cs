@@ -46,6 +46,8 @@ public class LeverSwitch : MonoBehaviour
 			m_AudioSource.PlayOneShot(onOffSound);
 			
 			m_IsOn = true;
+			// The timer counts from the moment the lever is switched on.
+			m_PassedTime = 0;
 		}
 	}
 	
@@ -217,11 +219,13 @@ public class LeverSwitch : MonoBehaviour
 		if (hasTimer && IsOn)
 		{
 			m_PassedTime += Time.deltaTime;
-			// After timerDuration seconds of being on the switch turns itself off, and the spring
-			// then pulls the lever back.
+			// After timerDuration seconds of being on the switch turns itself off; the lever is
+			// turned to its off side, so its rotation reads off and the spring holds it there.
 			if (m_PassedTime > timerDuration)
 			{
 				StopTimer();
+				m_CachedTransform.localRotation = Quaternion.Euler(0, 0, isOnAtLeft ? -onOffAngle : onOffAngle);
+				SetSpringTargetPosition();
 			}
 		}
 		

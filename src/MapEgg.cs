@@ -224,10 +224,9 @@ public class MapEgg : FilteredCameraRaycast
 								SceneLookupManager.Instance.LoadLevel(CurrentLocationsStorage.CurrentMap, m_CurrentLocation.levelNumber);
 							}
 						}
-						else
+						else if (!IsMoving)
 						{
-							// This can start a second movement coroutine while one is running,
-							// because here m_IsMoving is not checked.
+							// While the egg moves, a click on another location is ignored.
 							MoveToLocation(destinationLocation);
 						}
 					}
@@ -245,6 +244,7 @@ public class MapEgg : FilteredCameraRaycast
 						// Coroutines are stopped only when the egg is not moving, so a path
 						// movement is never cut off.
 						StopAllCoroutines();
+						m_IsPreparingAnimation = false;
 					}
 				}
 			}

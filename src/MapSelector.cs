@@ -111,8 +111,8 @@ public class MapSelector : MonoBehaviour
 			MapStatusStorage l_MapStatusStorage = new MapStatusStorage(CurrentLocationsStorage.CurrentSlot, i + 1);
 			m_MapStatusList.Add(l_MapStatusStorage);
 			
-		    // Set material according status
-			if (l_MapStatusStorage.MapStatus == MapStatusEnum.Locked)
+		    // Set material according status; a map whose status was never stored counts as locked
+			if (l_MapStatusStorage.MapStatus <= MapStatusEnum.Locked)
 			{
 				l_Renderer.material = lockedMaterial;
 			}
@@ -165,9 +165,9 @@ public class MapSelector : MonoBehaviour
 				StartCoroutine(MoveToSelectableMap(m_CurrentMap));
 			}
 			// Add 'Select'button for load the selected map
-			if (m_MapStatusList[m_CurrentMap - 1].MapStatus != MapStatusEnum.Locked &&
+			if (m_MapStatusList[m_CurrentMap - 1].MapStatus > MapStatusEnum.Locked &&
 			    GUILayout.Button("Select") &&
-				m_MapStatusList[m_CurrentMap - 1].MapStatus != MapStatusEnum.Locked)
+				m_MapStatusList[m_CurrentMap - 1].MapStatus > MapStatusEnum.Locked)
 			{
 				SceneLookupManager.Instance.LoadMap(m_CurrentMap);
 			}

@@ -110,6 +110,7 @@ public class AudioTests : World, IMessageListener<AudioVolumeChangedMessage>
 		Assert.Null(l_Music.clip);
 		Run(l_Driver, "wait:30");
 		Assert.Equal("menu music", l_Music.clip.name);
+		Run(l_Driver, "wait:3660");
 		Assert.True(l_Music.isPlaying);
 
 		int l_Sounds = Host.sounds.Count;

@@ -34,5 +34,6 @@ public class ExampleTests : World
 		Assert.Contains("scene 2 loaded", l_Printed);
 		Assert.Contains("text Description: Arrows move", l_Printed);
 		Assert.Equal(new Vector3(10, 20, 0), Input.mousePosition);
+		Assert.Same(KongregateManager.Instance, Driver.Find("MyUnityObject").GetComponent<KongregateManager>());
 	}
 }

@@ -127,12 +127,12 @@ public class FrameworkTests : World
 		l_Level.LevelStatus = MapLocationStatusEnum.JustCompleted;
 		l_Level.NumberOfCollectedCherries = 60;
 		l_Level.CollectedFeathers = 7;
-		Assert.Equal(0.5f, CompletionCalculator.CalculateCompletion(), 5);
+		Assert.Equal(1.0f / 3.0f, CompletionCalculator.CalculateCompletion(), 5);
 		new LevelStatusStorage(1, 1, 1).LevelStatus = MapLocationStatusEnum.Completed;
-		Assert.Equal(0.75f, CompletionCalculator.CalculateCompletion(), 5);
+		Assert.Equal(0.5f, CompletionCalculator.CalculateCompletion(), 5);
 		Application.LoadLevel(0);
 		Host.Step(2);
-		Assert.Equal("75 %", Driver.Find("Progress").GetComponent<TextMesh>().text);
+		Assert.Equal("50 %", Driver.Find("Progress").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
@@ -149,7 +149,7 @@ public class FrameworkTests : World
 
 		new LevelStatusStorage(1, 1, 1).LevelStatus = MapLocationStatusEnum.Completed;
 		KongregateManager.Instance.Store();
-		Assert.Equal("ExternalCall: kongregate.stats.submit(Completion (%), 25)", Host.log[Host.log.Count - 1]);
+		Assert.Equal("ExternalCall: kongregate.stats.submit(Completion (%), 17)", Host.log[Host.log.Count - 1]);
 	}
 
 	[Fact]

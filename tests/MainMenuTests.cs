@@ -143,7 +143,6 @@ public class MainMenuTests : World
 	[Fact]
 	public void TheMapSelectorTurnsBetweenMapsAndSelectsAnUnlockedOne()
 	{
-		new MapStatusStorage(CurrentLocationsStorage.CurrentSlot, 2).MapStatus = MapStatusEnum.Locked;
 		Driver l_Driver = Driver.Start(1);
 		Run(l_Driver, "");
 		Assert.Equal(new List<string> { "<-", "Select", "->" }, Drawn("Button"));
@@ -155,6 +154,7 @@ public class MainMenuTests : World
 		Run(l_Driver, "click:->", "");
 		Assert.Empty(Drawn("Button"));
 		Run(l_Driver, "wait:60");
+		Assert.Equal(0.0f, CameraFadeManager.Instance.Alpha);
 		Assert.Equal(new List<string> { "<-", "->" }, Drawn("Button"));
 		Assert.True(l_Map2.position.z < l_Selector.transform.GetChild(0).position.z);
 		Assert.Equal(Quaternion.identity, l_Map2.rotation);

@@ -32,15 +32,15 @@ public class MapTests : World
 	public void TheMapReadsTheSaveAndPlacesTheEggAtTheCurrentLevel()
 	{
 		SetStatus(1, MapLocationStatusEnum.Completed);
-		SetStatus(2, MapLocationStatusEnum.JustCompleted);
+		SetStatus(3, MapLocationStatusEnum.JustCompleted);
 		CurrentLocationsStorage.CurrentMap = 1;
-		CurrentLocationsStorage.CurrentLevel = 2;
+		CurrentLocationsStorage.CurrentLevel = 3;
 		CurrentLocationsStorage.Save();
 		Driver l_Driver = Driver.Start(2);
 		Run(l_Driver, "");
-		Assert.Equal(MapLocationStatusEnum.Completed, Status(2));
-		Assert.Equal(MapLocationStatusEnum.Locked, ((MapLocation)Driver.Find("Location 3").GetComponent<ChuckMapLocation>()).status);
-		Assert.Equal(new Vector3(4, 0.5f, 0), Egg().transform.position);
+		Assert.Equal(MapLocationStatusEnum.Completed, Status(3));
+		Assert.Equal(MapLocationStatusEnum.Locked, ((MapLocation)Driver.Find("Location 2").GetComponent<ChuckMapLocation>()).status);
+		Assert.Equal(new Vector3(8, 0.5f, 0), Egg().transform.position);
 		Assert.Equal(1.0f, CameraFadeManager.Instance.Alpha);
 		Run(l_Driver, "wait:30");
 		Assert.Equal(0.0f, CameraFadeManager.Instance.Alpha);
@@ -61,6 +61,11 @@ public class MapTests : World
 		Assert.Equal(1, CurrentLocationsStorage.CurrentLevel);
 		Assert.Contains(SoundsSince(l_Sounds), l_Clip => l_Clip.StartsWith("level song"));
 		AssertNoErrors();
+
+		SceneLookupManager.Instance.LoadLevel(1, 4);
+		Run(l_Driver, "wait:60");
+		Assert.Contains(Host.log, l_Line => l_Line.StartsWith("Error: Exception in a coroutine of SceneLookupManager: ArgumentOutOfRangeException"));
+		Assert.Equal(3, Application.loadedLevel);
 	}
 
 	[Fact]
@@ -103,6 +108,11 @@ public class MapTests : World
 		Assert.Equal(MapConnectionStatusEnum.Unlocked, Driver.Find("Connection 1-2").GetComponent<MapConnection>().Status);
 		Mesh l_Whole = LineOf("Connection 1-2");
 		Assert.True(0.5f * (l_Whole.vertices[l_Whole.vertices.Length - 2] + l_Whole.vertices[l_Whole.vertices.Length - 1]).x > 3.99f);
+
+		SetStatus(2, MapLocationStatusEnum.JustCompleted);
+		Application.LoadLevel(2);
+		Run(l_Driver, "wait:90");
+		Assert.Equal(MapLocationStatusEnum.Unlocked, Status(3));
 		AssertNoErrors();
 	}
 
@@ -113,6 +123,7 @@ public class MapTests : World
 		{
 			Scenes.BuildMap();
 			MapConnection l_Connection = Driver.Find("Connection 2-3").GetComponent<MapConnection>();
+			l_Connection.isDirectional = false;
 			MapLocation l_Location2 = l_Connection.mapLocation1;
 			l_Connection.mapLocation1 = l_Connection.mapLocation2;
 			l_Connection.mapLocation2 = l_Location2;
@@ -152,7 +163,7 @@ public class MapTests : World
 		Assert.True(Quaternion.Angle(Quaternion.identity, l_Rolled) > 10.0f);
 		AudioSource l_Rolling = Driver.Find("Rolling Sound Source").GetComponent<AudioSource>();
 		Assert.True(l_Rolling.isPlaying);
-		Run(l_Driver, "wait:300");
+		Run(l_Driver, ScreenPointOfLocation(1) + " mouse_0", "wait:300");
 		Assert.True(Vector3.Distance(new Vector3(8, 0.5f, 0), Egg().transform.position) < 1e-3f);
 		Assert.False(l_Rolling.isPlaying);
 
@@ -161,6 +172,8 @@ public class MapTests : World
 		CurrentLocationsStorage.CurrentLevel = 3;
 		Run(l_Driver, "wait:30", ScreenPointOfLocation(1) + " mouse_0", "wait:30");
 		Assert.True(Vector3.Distance(new Vector3(8, 0.5f, 0), Egg().transform.position) < 1e-3f);
+		Run(l_Driver, ScreenPointOfLocation(3) + " mouse_0", "wait:60");
+		Assert.Equal(5, Application.loadedLevel);
 		AssertNoErrors();
 	}
 
@@ -207,6 +220,7 @@ public class MapTests : World
 		Assert.Empty(Drawn("Slider"));
 		Run(l_Driver, "escape", "click:Back_to_Main_Menu", "wait:60");
 		Assert.Equal(0, Application.loadedLevel);
+		Assert.Single(Host.log.FindAll(l_Line => l_Line.Contains("initAPI")));
 		AssertNoErrors();
 	}
 
@@ -227,6 +241,15 @@ public class MapTests : World
 		Run(l_Driver, "left", "wait:5");
 		Assert.False(l_Animation.IsAnimating);
 		Assert.True(Egg().IsMoving);
+
+		l_Sounds = Host.sounds.Count;
+		for (int i = 0; i < 600 && !SoundsSince(l_Sounds).Contains("egg prepare"); ++i)
+		{
+			Run(l_Driver, "");
+		}
+		l_Sounds = Host.sounds.Count;
+		Run(l_Driver, "up");
+		Assert.Contains("egg prepare", SoundsSince(l_Sounds));
 	}
 
 	[Fact]

@@ -94,6 +94,7 @@ public class MechanismTests : World, IMessageListener<MechanismSwitchMessage>
 		Assert.True(LastState(2));
 		Assert.Empty(SoundsSince(l_Sounds));
 
+		Run(l_Driver, "wait:40");
 		l_Lever.transform.localRotation = Quaternion.Euler(0, 0, -20);
 		Run(l_Driver, "");
 		Assert.False(LastState(2));
@@ -104,10 +105,11 @@ public class MechanismTests : World, IMessageListener<MechanismSwitchMessage>
 		Run(l_Driver, "wait:30");
 		Assert.True(LastState(2));
 		Assert.Equal(30.0f, l_Hinge.spring.targetPosition);
-		m_Messages.Clear();
 		Run(l_Driver, "wait:40");
-		Assert.Contains(m_Messages, l_Message => l_Message.mechanismIndex == 2 && !l_Message.isOn);
-		Assert.True(SoundsSince(l_Sounds).Count >= 3);
+		Assert.False(LastState(2));
+		Assert.Equal(330.0f, l_Lever.transform.localEulerAngles.z, 3);
+		Assert.Equal(-30.0f, l_Hinge.spring.targetPosition);
+		Assert.Equal(new List<string> { "lever", "lever", "lever" }, SoundsSince(l_Sounds));
 	}
 
 	[Fact]
@@ -319,12 +321,13 @@ public class MechanismTests : World, IMessageListener<MechanismSwitchMessage>
 	{
 		Driver l_Driver = StartLevel();
 		Mesh l_Mesh = new Mesh();
-		l_Mesh.vertices = new Vector3[] { new Vector3(1, 0, 0), new Vector3(0, 1, 0), new Vector3(0, 0, 1), new Vector3(0, 0, 0.5f), new Vector3(-1, 0, 0) };
+		Vector3 l_Origin = new Vector3(0, 2, 0);
+		l_Mesh.vertices = new Vector3[] { l_Origin + Vector3.right, l_Origin + Vector3.up, l_Origin + Vector3.forward, l_Origin + new Vector3(0, 0, 0.5f), l_Origin + Vector3.left };
 		l_Mesh.triangles = new int[] { 0, 1, 2, 1, 3, 4 };
 		l_Mesh.normals = new Vector3[] { Vector3.down, Vector3.down, Vector3.down, Vector3.down, Vector3.down };
 		GameObject l_Egg = Place("Egg Mesh");
 		l_Egg.AddComponent<SkinnedMeshRenderer>().sharedMesh = l_Mesh;
-		l_Egg.AddComponent<EggNormalCalculator>();
+		l_Egg.AddComponent<EggNormalCalculator>().origin = l_Origin;
 		l_Egg.SetActive(true);
 		Run(l_Driver, "");
 		Assert.Equal(Vector3.right, l_Mesh.normals[0]);

@@ -122,7 +122,16 @@ namespace UnityEngine
 				}
 				else if (!l_Coroutine.m_IsDone && l_Coroutine.IsReady())
 				{
-					l_Coroutine.Resume();
+					try
+					{
+						l_Coroutine.Resume();
+					}
+					catch (Exception l_Exception)
+					{
+						// As in Unity, the exception is logged and only that coroutine ends.
+						l_Coroutine.m_IsDone = true;
+						Debug.LogError("Exception in a coroutine of " + l_Coroutine.m_Owner.GetType().Name + ": " + l_Exception.GetType().Name + ": " + l_Exception.Message + "\n" + l_Exception.StackTrace);
+					}
 				}
 			}
 			s_Coroutines.RemoveAll(l_Coroutine => l_Coroutine.m_IsDone);
@@ -271,6 +280,8 @@ namespace UnityEngine
 			s_PendingDestroys.RemoveAll(l_Pair => l_Pair.Key.m_IsDestroyed);
 			Application.s_LoadedLevel = a_Index;
 			s_Scenes[a_Index]();
+			// What destroyed itself in its Awake is gone before it could start, as in Unity.
+			ProcessDestroys();
 			foreach (MonoBehaviour l_Behaviour in s_Behaviours.ToArray())
 			{
 				if (l_Behaviour.m_IsOn && !l_Behaviour.m_IsDestroyed)
