@@ -122,6 +122,8 @@ public class EggAnimation : MonoBehaviour
 	{
 		m_IsFadingOut = true;
 		m_Animation.CrossFade(closeEgg.name);
+		// CrossFade leaves the clip field alone; set it, so a later leave does not close again.
+		m_Animation.clip = closeEgg;
 		
 		while (m_Animation.isPlaying)
 			yield return null;

@@ -50,16 +50,19 @@ public class ExampleLevelManager : MonoBehaviour
 	//
 	// -------------------------------------------------------------------
 	/// <summary>
-	/// Called when the behaviour becomes disabled. Resets the singleton.
+	/// Called when the behaviour becomes disabled. Resets the singleton, if it is this instance.
 	/// </summary>
 	// -------------------------------------------------------------------
 	protected void OnDisable()
 	{
 		// This runs on every disable, not only on destruction, so re-enabling does not restore the
-		// instance or the listeners.
-		s_Instance = null;
+		// instance or the listeners. A second instance that destroys itself in Awake leaves both alone.
+		if (s_Instance == this)
+		{
+			s_Instance = null;
 
-		MessageManagerUnregistrations();
+			MessageManagerUnregistrations();
+		}
 	}
 
 	/// <summary>

@@ -14,15 +14,15 @@ public class ExampleListener : MonoBehaviour, IMessageListener<ExampleMessage1>,
     {
     }
 
-    protected void Awake()
+    protected void OnEnable()
     {
         ExampleMessageManager.exampleMessage1.Register(this);
         ExampleMessageManager.exampleMessage2.Register(this);
     }
 
     /// <summary>
-    /// Registration happens once in Awake. After a disable, this object receives no further
-    /// messages even if re-enabled.
+    /// Registration happens in OnEnable. After a disable, this object receives no further
+    /// messages until it is enabled again.
     /// </summary>
     protected void OnDisable()
     {

@@ -82,10 +82,9 @@ public class FeatherGUI : MonoBehaviour, IMessageListener<FeatherTouchedMessage>
 		}
 	}
 	
-	protected void Awake()
+	protected void OnEnable()
 	{
-		// Registered in Awake and unregistered in OnDisable; re-enabling does not register again,
-		// because Awake runs only once.
+		// Registered in OnEnable and unregistered in OnDisable, so a re-enabled icon listens again.
 		MessageManager.featherTouchedMessage.Register(this);
 	}
 	

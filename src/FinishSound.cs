@@ -14,7 +14,7 @@ public class FinishSound : MonoBehaviour, IMessageListener<FinishedMessage>
 	protected AudioSource m_AudioSource;
 	
 	/** <summary>
-	  * Initializes the sound effect and registers as a listener for finish messages.
+	  * Initializes the sound effect.
 	  * </summary>
 	  */
 	protected void Start()
@@ -27,7 +27,14 @@ public class FinishSound : MonoBehaviour, IMessageListener<FinishedMessage>
 		m_AudioSource.rolloffMode = AudioRolloffMode.Linear;
 		AudioVolumeController l_AudioVolumeController= l_SoundGameObject.AddComponent<AudioVolumeController>();
 		l_AudioVolumeController.startVolume = startVolume;
-		
+	}
+	
+	/** <summary>
+	  * Registers as a listener for finish messages.
+	  * </summary>
+	  */
+	protected void OnEnable()
+	{
 		// Register as finish listener.
 		MessageManager.finishedMessage.Register(this);
 	}

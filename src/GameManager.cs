@@ -9,8 +9,8 @@ public class GameManager : MonoBehaviour
 	protected void OnLevelWasLoaded(int a_Level)
 	{
 		// Only a different scene resets level data; reloading the same scene keeps checkpoint
-		// progress.
-		if(Application.loadedLevel != m_PreviousScene)
+		// progress. A second instance, which destroys itself in Awake, resets nothing.
+		if(s_Instance == this && Application.loadedLevel != m_PreviousScene)
 		{
 			m_PreviousScene = Application.loadedLevel;
 			m_LevelSectionReloaded = false;

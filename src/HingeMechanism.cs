@@ -98,10 +98,10 @@ public class HingeMechanism : MonoBehaviour, IMessageListener<MechanismSwitchMes
 		}
 	}
 	
-	protected void Awake()
+	protected void OnEnable()
 	{
-		// Registering in Awake ensures the mechanism is listening before any switch sends its
-		// first message from Update.
+		// Registering in OnEnable ensures the mechanism is listening before any switch sends its
+		// first message from Update, and again after it was disabled and enabled.
 		MessageManager.mechanismSwitchMessage.Register(this);
 	}
 	

@@ -246,7 +246,13 @@ public class LevelEgg : MonoBehaviour, IMessageListener<FinishedMessage>
 		{
 			m_EggAnimation.LeaveAnimation();
 		}
+	}
 
+	/// <summary>
+	/// Called when the object gets enabled
+	/// </summary>
+	protected void OnEnable()
+	{
 		// Listen to messages
 		MessageManager.finishedMessage.Register(this);
 	}

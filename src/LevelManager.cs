@@ -19,13 +19,16 @@ IMessageListener<DieMessage>
 
 	/// <summary>
 	/// Clears the singleton and restores time scale so a paused level does not freeze the next
-	/// scene.
+	/// scene. A second instance that destroys itself in Awake leaves the singleton alone.
 	/// </summary>
 	protected void OnDisable()
 	{
-		s_Instance = null;
-		
-		MessageManagerUnregistrations();
+		if(s_Instance == this)
+		{
+			s_Instance = null;
+			
+			MessageManagerUnregistrations();
+		}
 		
 		Time.timeScale = 1.0f;
 	}

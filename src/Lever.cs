@@ -37,6 +37,8 @@ public class Lever : MonoBehaviour
 		if(m_HingeJoint == null)
 		{
 			m_HingeJoint = gameObject.AddComponent<HingeJoint>();
+			// The lever swings about z, as its rotation, limits and state read it.
+			m_HingeJoint.axis = Vector3.forward;
 		}
 		m_HingeJoint.useLimits = true;
 		JointLimits l_JointLimits = m_HingeJoint.limits;

@@ -112,7 +112,8 @@ public class StaticBoxColliderCombiner : MonoBehaviour
 		
 		// Merge box colliders using simple O(n^2) algorithm.
 		bool noMerges = false;
-		for( int i = 0; i < boxesList.Count; ++i )
+		// A restart is still due when the merge came at the last entry.
+		for( int i = 0; i < boxesList.Count || noMerges; ++i )
 		{
 			// Restart the quest if there might be opportunities for more efficient layering *)
 			if( noMerges )
@@ -188,6 +189,7 @@ public class StaticBoxColliderCombiner : MonoBehaviour
 							// Move the box1 to the end of the list to get impact on the nearest boxes.
 							// The idea is to cluster nearby boxes more effectively
 							// (there won't be conflicting situations where the "same boxes" would needlessly overlap each other).
+							boxesList.Remove( box1 );
 							boxesList.Add( box1 );
 							
 							// We made some progress, restart.

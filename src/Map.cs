@@ -399,8 +399,9 @@ public class Map : MonoBehaviour
 				}
 				// Calculate updated distance
 				float l_Distance = l_MinDistance + l_ConnectionDistances[l_MapConnection];
-				// Set distance and link the nodes
-				if (l_Distance < l_NodeDistances[l_Neighbor])
+				// Set distance and link the nodes; a neighbour that is locked or just completed is
+				// not in the table and is not entered
+				if (l_NodeDistances.ContainsKey(l_Neighbor) && l_Distance < l_NodeDistances[l_Neighbor])
 				{
 					l_NodeDistances[l_Neighbor] = l_Distance;
 					l_PreviousNodes[l_Neighbor] = l_MinNode;

@@ -177,7 +177,8 @@ public class MapConnection : SplineComponent
 
 		// Setting Unlocked draws the final full mesh.
 		Status = MapConnectionStatusEnum.Unlocked;
-		m_Map.IsUnlockingConnections = false;
+		// The shared flag stays set while another path is still opening.
+		m_Map.IsUnlockingConnections = m_Map.MapConnection.Exists(l_MapConnection => l_MapConnection.Status == MapConnectionStatusEnum.Unlocking);
 	}
 	//
 	// -------------------------------------------------------------------

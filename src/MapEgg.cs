@@ -361,14 +361,14 @@ public class MapEgg : FilteredCameraRaycast
 				if (CurrentLocation != a_TargetLocation)
 				{
 					List<MapLocation> path = m_Map.ShortestPath(CurrentLocation, a_TargetLocation);
-					// A path of one or no locations, or no path at all, means no movement.
-					// CurrentLocation is still set to the target afterwards.
+					// A path of one or no locations, or no path at all, means no movement, and
+					// CurrentLocation stays where the egg is.
 					if (path != null && path.Count > 1)
 					{
 						StartCoroutine(MoveAlongPath(path));
+						// CurrentLocation is updated at the start of the move, before the egg arrives.
+						CurrentLocation = a_TargetLocation;
 					}
-					// CurrentLocation is updated at the start of the move, before the egg arrives.
-					CurrentLocation = a_TargetLocation;
 				}
 			}
 		}

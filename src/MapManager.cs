@@ -51,13 +51,17 @@ public class MapManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Clears the singleton so the next map scene can claim it.
+	/// Clears the singleton so the next map scene can claim it; a second instance that destroys
+	/// itself in Awake leaves it alone.
 	/// </summary>
 	protected void OnDisable()
 	{
-		s_Instance = null;
+		if(s_Instance == this)
+		{
+			s_Instance = null;
 
-		MessageManagerUnregistrations();
+			MessageManagerUnregistrations();
+		}
 	}
 	
 	protected void Start()

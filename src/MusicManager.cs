@@ -22,6 +22,13 @@ public class MusicManager : MonoBehaviour
 	
 	protected SceneType m_SceneType;
 	
+	/// <summary>
+	/// Set while a fade out runs, with the volume it started from, so a fade that is cut off by a
+	/// newer request does not leave the volume lowered.
+	/// </summary>
+	protected bool m_IsFadingOut;
+	protected float m_VolumeBeforeFadeOut;
+	
 	#region instance singleton
 	
 	static MusicManager s_Instance = null;
@@ -127,8 +134,14 @@ public class MusicManager : MonoBehaviour
 	
 	protected IEnumerator FadeOut()
 	{
-		// Fades the shared volume then restores it, so the user's setting survives the fade.
-		float l_StartVolume = AbstractAudioVolumeManager.Instance.Volume;
+		// Fades the shared volume then restores it, so the user's setting survives the fade. A fade
+		// that follows a cut-off one starts from the volume that one started from.
+		if(!m_IsFadingOut)
+		{
+			m_VolumeBeforeFadeOut = AbstractAudioVolumeManager.Instance.Volume;
+			m_IsFadingOut = true;
+		}
+		float l_StartVolume = m_VolumeBeforeFadeOut;
 				
 		float l_InverseFadeDuration = 1.0f / fadeOutTime;
 
@@ -150,5 +163,6 @@ public class MusicManager : MonoBehaviour
 		
 		// Volume returns to the start value only after the source is stopped by the caller.
 		AbstractAudioVolumeManager.Instance.Volume = l_StartVolume;
+		m_IsFadingOut = false;
 	}
 }

@@ -91,7 +91,7 @@ public abstract class PhysicalSoundSource<G> : MonoBehaviour where G : PhysicalS
 		if (soundSourceData.rolloffMode == AudioRolloffMode.Custom)
 		{
 			// With Custom rolloff the sound comes from an instantiated prefab, which must carry an
-			// AudioSource; otherwise the assignments below fail after the error is logged.
+			// AudioSource; otherwise the error is logged and a plain AudioSource is added to it.
 			GameObject customAudioSource = (GameObject)Object.Instantiate(
 				                                  soundSourceData.customRolloffAudioSource, transform.position, Quaternion.identity);
 			//set custom source as child of this
@@ -102,6 +102,7 @@ public abstract class PhysicalSoundSource<G> : MonoBehaviour where G : PhysicalS
 			if (m_AudioSource == null)
 			{
 				Debug.LogError("The 'customRolloffAudioSource' does not contain a 'AudioSource'!");
+				m_AudioSource = customAudioSource.AddComponent<AudioSource>();
 			}
 
 			m_AudioVolumeController = customAudioSource.AddComponent<AudioVolumeController>();

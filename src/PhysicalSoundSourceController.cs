@@ -233,7 +233,7 @@ public class PhysicalSoundSourceController : MonoBehaviour
 		{
 			//print collisions speeds in editor mode
 			foreach (RelativeCollision newCollision in 
-			         m_Collisions)
+			         m_EnteredCollisions)
 			{
 				Debug.Log("New collision with speed: " + newCollision.collision.relativeVelocity.magnitude);
 			}

@@ -168,7 +168,7 @@ public class FrameworkTests : World
 	}
 
 	[Fact]
-	public void TheHubsLiveAcrossScenesAndTheExampleListenerHearsUntilDisabled()
+	public void TheHubsLiveAcrossScenesAndTheExampleListenerHearsWhileEnabled()
 	{
 		CountingSender<ExampleMessage1> l_Sender1 = new CountingSender<ExampleMessage1>();
 		CountingSender<ExampleMessage2> l_Sender2 = new CountingSender<ExampleMessage2>();
@@ -195,6 +195,8 @@ public class FrameworkTests : World
 		Assert.Single(Object.FindObjectsOfType(typeof(ExampleMessageManager)));
 		Driver.Find("Listener").GetComponent<ExampleListener>().enabled = false;
 		Assert.Equal(0, l_Sender1.Count);
+		Driver.Find("Listener").GetComponent<ExampleListener>().enabled = true;
+		Assert.Equal(1, l_Sender1.Count);
 	}
 
 	[Fact]
@@ -235,6 +237,7 @@ public class FrameworkTests : World
 		Host.Step();
 		Assert.Same(l_Manager, ExampleManager.Instance);
 		Assert.True(l_LevelManager != null);
+		Assert.Same(l_LevelManager, ExampleLevelManager.Instance);
 		Assert.Null(Driver.Find("Second Manager"));
 		Assert.Null(Driver.Find("Second Level Manager"));
 		Assert.Contains("Error: 'healSound' is null!", Host.log);

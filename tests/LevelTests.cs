@@ -27,7 +27,14 @@ public class LevelTests : World
 	[Fact]
 	public void TheLevelStartsOpaqueMakesTheMarbleAtCheckPointZeroAndFadesIn()
 	{
-		Driver l_Driver = Driver.Start(3);
+		Driver l_Driver = Driver.Start(0);
+		Host.RegisterScene(3, () =>
+		{
+			Scenes.BuildLevel(1);
+			new GameObject("Second LevelManager").AddComponent<LevelManager>();
+		});
+		Application.LoadLevel(3);
+		Host.Step();
 		Assert.Equal(1.0f, CameraFadeManager.Instance.Alpha);
 		Run(l_Driver, "", "");
 		Assert.Null(Marble());
@@ -313,6 +320,9 @@ public class LevelTests : World
 		Run(l_Driver, "left");
 		Assert.False(l_Animation.IsAnimating);
 
+		LevelEgg l_Egg = Marble().GetComponent<LevelEgg>();
+		l_Egg.enabled = false;
+		l_Egg.enabled = true;
 		Marble().GetComponent<Rigidbody>().velocity = new Vector3(3, 2, 0);
 		Run(l_Driver, "touch:Finish", "wait:60");
 		Assert.Equal(new Vector3(0, 2, 0), Marble().GetComponent<Rigidbody>().velocity);

@@ -174,6 +174,16 @@ public class MapTests : World
 		Assert.True(Vector3.Distance(new Vector3(8, 0.5f, 0), Egg().transform.position) < 1e-3f);
 		Run(l_Driver, ScreenPointOfLocation(3) + " mouse_0", "wait:60");
 		Assert.Equal(5, Application.loadedLevel);
+
+		// Level 3 is unlocked, but the path to it leads through the locked level 2.
+		SetStatus(1, MapLocationStatusEnum.Completed);
+		SetStatus(2, MapLocationStatusEnum.Locked);
+		Application.LoadLevel(2);
+		CurrentLocationsStorage.CurrentLevel = 1;
+		Run(l_Driver, "wait:30");
+		Run(l_Driver, ScreenPointOfLocation(3) + " mouse_0", "wait:30", ScreenPointOfLocation(3) + " mouse_0", "wait:60");
+		Assert.Equal(2, Application.loadedLevel);
+		Assert.Equal(new Vector3(0, 0.5f, 0), Egg().transform.position);
 		AssertNoErrors();
 	}
 
@@ -207,8 +217,15 @@ public class MapTests : World
 	{
 		SetStatus(1, MapLocationStatusEnum.Completed);
 		SetStatus(2, MapLocationStatusEnum.Unlocked);
-		Driver l_Driver = Driver.Start(2);
+		Driver l_Driver = Driver.Start(0);
+		Host.RegisterScene(2, () =>
+		{
+			Scenes.BuildMap();
+			new GameObject("Second MapManager").AddComponent<MapManager>();
+		});
+		Application.LoadLevel(2);
 		Run(l_Driver, "wait:30", "escape", "");
+		Assert.Same(Driver.Find("MapManager").GetComponent<MapManager>(), MapManager.Instance);
 		Assert.Equal(new List<string> { "Continue", "Options", "Back to Main Menu" }, Drawn("Button"));
 		Run(l_Driver, "right", "wait:10");
 		Assert.False(Egg().IsMoving);

@@ -122,6 +122,7 @@ public class MechanismTests : World, IMessageListener<MechanismSwitchMessage>
 		l_LeverObject.SetActive(true);
 		Run(l_Driver, "");
 		HingeJoint l_Hinge = l_LeverObject.GetComponent<HingeJoint>();
+		Assert.Equal(Vector3.forward, l_Hinge.axis);
 		Assert.Equal(45.0f, l_LeverObject.transform.localEulerAngles.z, 3);
 		Assert.False(l_Lever.IsOn);
 		Assert.Equal(45.0f, l_Hinge.spring.targetPosition);

@@ -528,6 +528,11 @@ namespace UnityEngine
 		/// The anchor in local space.
 		/// </summary>
 		public Vector3 anchor;
+
+		/// <summary>
+		/// The axis the body turns about, in local space; x by default.
+		/// </summary>
+		public Vector3 axis = Vector3.right;
 	}
 
 	/// <summary>
