@@ -20,33 +20,33 @@ public class CollidingSoundSource : PhysicalSoundSource<CollidingSoundSourceData
 		{
 			if (IsValidLayer(enteredCollision.collision.gameObject.layer))
 			{
-				bool flag = true;
+				bool isNewCollision = true;
 				foreach (RelativeCollision collision in a_PhysicalSoundSourceController.Collisions)
 				{
-					float magnitude = (enteredCollision.relativeContactPoint - collision.relativeContactPoint).magnitude;
+					float distance = (enteredCollision.relativeContactPoint - collision.relativeContactPoint).magnitude;
 					// An entered contact within contactDistanceForNewCollision of any ongoing
 					// contact counts as the same impact and is skipped, so sliding contacts do not
 					// retrigger the sound.
-					if (magnitude < a_PhysicalSoundSourceController.contactDistanceForNewCollision)
+					if (distance < a_PhysicalSoundSourceController.contactDistanceForNewCollision)
 					{
-						flag = false;
+						isNewCollision = false;
 					}
 				}
-				if (flag)
+				if (isNewCollision)
 				{
 					// Only the velocity along the first contact normal counts, so glancing hits
 					// stay quiet; a value at or below the lower border makes no sound.
-					float num = Vector3.Dot(enteredCollision.collision.relativeVelocity, enteredCollision.collision.contacts[0].normal);
-					if (num > m_VelocityRange.LowerBorder)
+					float velocity = Vector3.Dot(enteredCollision.collision.relativeVelocity, enteredCollision.collision.contacts[0].normal);
+					if (velocity > m_VelocityRange.LowerBorder)
 					{
-						if (num > m_VelocityRange.UpperBorder)
+						if (velocity > m_VelocityRange.UpperBorder)
 						{
-							num = m_VelocityRange.UpperBorder;
+							velocity = m_VelocityRange.UpperBorder;
 						}
-						float value = m_VelocityToPitch.TransformValue(num);
-						float value2 = m_VelocityToVolume.TransformValue(num);
-						m_AudioSource.pitch = value;
-						m_AudioVolumeController.Volume = value2;
+						float pitch = m_VelocityToPitch.TransformValue(velocity);
+						float volume = m_VelocityToVolume.TransformValue(velocity);
+						m_AudioSource.pitch = pitch;
+						m_AudioVolumeController.Volume = volume;
 						// PlayOneShot lets overlapping impacts mix instead of cutting each other
 						// off.
 						m_AudioSource.PlayOneShot(m_AudioSource.clip);
