@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ExampleMainMenu : AbstractMenu
 {
-	override public int MenuIndex {get {return 0;}}
+	override public int MenuIndex {get {return (int) ExampleMenuEnum.MainMenu;}}
 	
 	public float spaceBetweenButtons = 10.0f;
 	
@@ -56,7 +56,7 @@ public class ExampleMainMenu : AbstractMenu
 	
 	protected void OptionsSelection()
 	{
-		m_MenuManager.EnterMenu(1);
+		m_MenuManager.EnterMenu((int) ExampleMenuEnum.Options);
 	}
 	
 	protected void CreditsSelection()

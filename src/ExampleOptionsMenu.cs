@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ExampleOptionsMenu : AbstractMenu
 {
-	override public int MenuIndex {get {return 1;}}
+	override public int MenuIndex {get {return (int) ExampleMenuEnum.Options;}}
 	
 	public float verticalSpace = 10.0f;
 	

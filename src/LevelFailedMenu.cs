@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The failed-level menu. MenuIndex 3 must match the index LevelMenuHandler enters for
+/// The failed-level menu. Its MenuIndex is the index LevelMenuHandler enters for
 /// LevelStateEnum.Failed.
 /// </summary>
 public class LevelFailedMenu : AbstractMenu
@@ -12,7 +12,7 @@ public class LevelFailedMenu : AbstractMenu
     {
         get
         {
-            return 3;
+            return (int) LevelMenuEnum.Failed;
         }
     }
     

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The finished-level menu. MenuIndex 2 must match the index LevelMenuHandler enters for
+/// The finished-level menu. Its MenuIndex is the index LevelMenuHandler enters for
 /// LevelStateEnum.Finished.
 /// </summary>
 public class LevelFinishedMenu : AbstractMenu
@@ -12,7 +12,7 @@ public class LevelFinishedMenu : AbstractMenu
     {
         get
         {
-            return 2;
+            return (int) LevelMenuEnum.Finished;
         }
     }
     

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Opens the level menu that matches each level state. The literal indices must equal each menu's
-/// MenuIndex: paused 0, finished 2, failed 3.
+/// Opens the level menu that matches each level state, by the LevelMenuEnum value that is that
+/// menu's MenuIndex.
 /// </summary>
 public class LevelMenuHandler : MonoBehaviour, IMessageListener<LevelStateChangedMessage>
 {
@@ -16,15 +16,15 @@ public class LevelMenuHandler : MonoBehaviour, IMessageListener<LevelStateChange
         
         if(LevelManager.Instance.LevelState == LevelStateEnum.Paused)
         {
-            this.m_MenuManager.EnterMenu(0);
+            this.m_MenuManager.EnterMenu((int) LevelMenuEnum.Paused);
         }
         else if(LevelManager.Instance.LevelState == LevelStateEnum.Failed)
         {
-            this.m_MenuManager.EnterMenu(3);
+            this.m_MenuManager.EnterMenu((int) LevelMenuEnum.Failed);
         }
         else if(LevelManager.Instance.LevelState == LevelStateEnum.Finished)
         {
-            this.m_MenuManager.EnterMenu(2);
+            this.m_MenuManager.EnterMenu((int) LevelMenuEnum.Finished);
         }
     }
     

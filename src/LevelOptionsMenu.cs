@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Audio options reached from the pause menu. MenuIndex 1 must match LevelPausedMenu's
-/// EnterMenu(1).
+/// Audio options reached from the pause menu. Its MenuIndex is the index LevelPausedMenu
+/// enters.
 /// </summary>
 public class LevelOptionsMenu : AbstractMenu
 {
@@ -12,7 +12,7 @@ public class LevelOptionsMenu : AbstractMenu
     {
         get
         {
-            return 1;
+            return (int) LevelMenuEnum.Options;
         }
     }
     

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The pause menu. MenuIndex 0 must match the index LevelMenuHandler enters for
+/// The pause menu. Its MenuIndex is the index LevelMenuHandler enters for
 /// LevelStateEnum.Paused.
 /// </summary>
 public class LevelPausedMenu : AbstractMenu
@@ -12,7 +12,7 @@ public class LevelPausedMenu : AbstractMenu
     {
         get
         {
-            return 0;
+            return (int) LevelMenuEnum.Paused;
         }
     }
 
@@ -87,8 +87,8 @@ public class LevelPausedMenu : AbstractMenu
 
     protected void OptionsSelectionDelegate()
     {
-        // Index 1 is LevelOptionsMenu. Its Back button leaves that menu again.
-        this.m_MenuManager.EnterMenu(1);
+        // LevelOptionsMenu's Back button leaves that menu again.
+        this.m_MenuManager.EnterMenu((int) LevelMenuEnum.Options);
     }
 
     protected void LeaveLevelDelegate()

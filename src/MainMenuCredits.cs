@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Scrolling credits text with a Back button. MenuIndex 3 must match MainMenuMainMenu's
-/// EnterMenu(3).
+/// Scrolling credits text with a Back button. Its MenuIndex is the index MainMenuMainMenu
+/// enters.
 /// </summary>
 public class MainMenuCredits : AbstractMenu
 {
@@ -26,7 +26,7 @@ public class MainMenuCredits : AbstractMenu
     {
         get
         {
-            return 3;
+            return (int) MainMenuEnum.Credits;
         }
     }
     

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Story screen with a background, a picture and text. MenuIndex 1 must match MainMenuMainMenu's
-/// EnterMenu(1).
+/// Story screen with a background, a picture and text. Its MenuIndex is the index
+/// MainMenuMainMenu enters.
 /// </summary>
 public class MainMenuIntro : AbstractMenu
 {
@@ -28,7 +28,7 @@ public class MainMenuIntro : AbstractMenu
     {
         get
         {
-            return 1;
+            return (int) MainMenuEnum.Intro;
         }
     }
     

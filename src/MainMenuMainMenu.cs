@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The root of the main menu. Its indices 1, 2 and 3 must equal the MenuIndex values of the intro,
-/// options and credits menus.
+/// The root of the main menu. It enters the intro, options and credits menus by the MainMenuEnum
+/// values that are their MenuIndex values.
 /// </summary>
 public class MainMenuMainMenu : AbstractMenu
 {
@@ -12,7 +12,7 @@ public class MainMenuMainMenu : AbstractMenu
     {
         get
         {
-            return 0;
+            return (int) MainMenuEnum.MainMenu;
         }
     }
 
@@ -69,16 +69,16 @@ public class MainMenuMainMenu : AbstractMenu
     
     protected void IntroDelegate()
     {
-        this.m_MenuManager.EnterMenu(1);
+        this.m_MenuManager.EnterMenu((int) MainMenuEnum.Intro);
     }
     
     protected void OptionsDelegate()
     {
-        this.m_MenuManager.EnterMenu(2);
+        this.m_MenuManager.EnterMenu((int) MainMenuEnum.Options);
     }
     
     protected void CreditsDelegate()
     {
-        this.m_MenuManager.EnterMenu(3);
+        this.m_MenuManager.EnterMenu((int) MainMenuEnum.Credits);
     }
 }

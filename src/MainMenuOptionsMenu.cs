@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Audio options on the main menu. MenuIndex 2 must match MainMenuMainMenu's EnterMenu(2).
+/// Audio options on the main menu. Its MenuIndex is the index MainMenuMainMenu enters.
 /// </summary>
 public class MainMenuOptionsMenu : AbstractMenu
 {
@@ -11,7 +11,7 @@ public class MainMenuOptionsMenu : AbstractMenu
     {
         get
         {
-            return 2;
+            return (int) MainMenuEnum.Options;
         }
     }
 

@@ -14,7 +14,7 @@ public class MapMenuHandler : MonoBehaviour, IMessageListener<MapStateChangedMes
         
         if(MapManager.Instance.MapState == MapState.MapMenu)
         {
-            this.m_MenuManager.EnterMenu(0);
+            this.m_MenuManager.EnterMenu((int) MapMenuEnum.Paused);
         }
     }
     

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Audio options on the map menu. Its MenuIndex of 1 must not clash with the map menu's index 0.
+/// Audio options on the map menu. Its MenuIndex is the index MapMenuPausedMenu enters.
 /// </summary>
 public class MapMenuOptionsMenu : AbstractMenu
 {
@@ -11,7 +11,7 @@ public class MapMenuOptionsMenu : AbstractMenu
     {
         get
         {
-            return 1;
+            return (int) MapMenuEnum.Options;
         }
     }
     

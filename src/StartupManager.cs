@@ -18,16 +18,16 @@ public class ExampleStartupUser : MonoBehaviour
     }
 
     /// <summary>
-    /// Awake runs before any Start, so these registrations are accepted. Priority 2 runs after
-    /// priority 0.
+    /// Awake runs before any Start, so these registrations are accepted. The final step runs after
+    /// the first one.
     /// </summary>
     protected void Awake()
     {
         //Register for our initialization def. the script execution order is set.
-        StartupManager.AddStartupJob(Initialization, 0);
+        StartupManager.AddStartupJob(Initialization, (int) ExampleStartupEnum.FirstInitializationStep);
 
         //Register for final initialization, this is invoked after the lower priority jobs.
-        StartupManager.AddStartupJob(FinalInitialization, 2);
+        StartupManager.AddStartupJob(FinalInitialization, (int) ExampleStartupEnum.FinalInitializationStep);
     }
 }
 
