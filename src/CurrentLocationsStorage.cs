@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CurrentLocationsStorage
 {
-    protected static bool m_IsLoaded = false;
+    protected static bool s_IsLoaded = false;
 
     protected const string c_CurrentSlotKey = "Current Slot";
 
@@ -14,27 +14,27 @@ public class CurrentLocationsStorage
 
     protected const string c_CurrentLevelKey = "Current Level";
 
-    protected static int m_CurrentSlot;
-    protected static int m_CurrentMap;
-    protected static int m_CurrentLevel;
+    protected static int s_CurrentSlot;
+    protected static int s_CurrentMap;
+    protected static int s_CurrentLevel;
 				
     public static int CurrentSlot
     {
         get
         {
             LoadIfNeeded();
-            return m_CurrentSlot;
+            return s_CurrentSlot;
         }
         set
         {
             LoadIfNeeded();
             // Switching slot reloads that slot's stored map and level. Unsaved values of the
             // previous slot are dropped.
-            if (m_CurrentSlot != value)
+            if (s_CurrentSlot != value)
             {
-                m_CurrentSlot = value;
-                m_CurrentMap = LoadCurrentMap(CurrentSlot);
-                m_CurrentLevel = LoadCurrentLevel(CurrentSlot, CurrentMap);
+                s_CurrentSlot = value;
+                s_CurrentMap = LoadCurrentMap(CurrentSlot);
+                s_CurrentLevel = LoadCurrentLevel(CurrentSlot, CurrentMap);
             }
         }
     }
@@ -44,16 +44,16 @@ public class CurrentLocationsStorage
         get
         {
             LoadIfNeeded();
-            return m_CurrentMap;
+            return s_CurrentMap;
         }
         set
         {
             LoadIfNeeded();
             // A different map restarts at level 1. Setting the same map keeps the current level.
-            if (m_CurrentMap != value)
+            if (s_CurrentMap != value)
             {
-                m_CurrentMap = value;
-                m_CurrentLevel = 1;
+                s_CurrentMap = value;
+                s_CurrentLevel = 1;
             }
         }
     }
@@ -63,12 +63,12 @@ public class CurrentLocationsStorage
         get
         {
             LoadIfNeeded();
-            return m_CurrentLevel;
+            return s_CurrentLevel;
         }
         set
         {
             LoadIfNeeded();
-            m_CurrentLevel = value;
+            s_CurrentLevel = value;
         }
     }
 
@@ -112,7 +112,7 @@ public class CurrentLocationsStorage
 
     protected static void LoadIfNeeded()
     {
-        if (!m_IsLoaded)
+        if (!s_IsLoaded)
         {
             Load();
         }
@@ -122,11 +122,11 @@ public class CurrentLocationsStorage
     {
         // Set before reading, because the property getters used below call LoadIfNeeded and would
         // otherwise recurse into Load.
-        m_IsLoaded = true;
+        s_IsLoaded = true;
 
-        m_CurrentSlot = LoadCurrentSlot();
-        m_CurrentMap = LoadCurrentMap(CurrentSlot);
-        m_CurrentLevel = LoadCurrentLevel(CurrentSlot, CurrentMap);
+        s_CurrentSlot = LoadCurrentSlot();
+        s_CurrentMap = LoadCurrentMap(CurrentSlot);
+        s_CurrentLevel = LoadCurrentLevel(CurrentSlot, CurrentMap);
     }
 
     public static void Save()

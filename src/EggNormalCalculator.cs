@@ -37,17 +37,17 @@ public class EggNormalCalculator : MonoBehaviour
 		// Check if triangles are inside too
 		for (int i=0; i<l_Triangles.Length; i+=3)
 		{
-			int l_Value1 = l_Triangles[i];
-			int l_Value2 = l_Triangles[i + 1];
-			int l_Value3 = l_Triangles[i + 2];
+			int l_VertexIndex1 = l_Triangles[i];
+			int l_VertexIndex2 = l_Triangles[i + 1];
+			int l_VertexIndex3 = l_Triangles[i + 2];
 			
 			bool l_ShouldRemove = false;
 			
 			// Any triangle with a vertex outside the match removes all its vertices, so only
 			// triangles fully on the sphere are smoothed.
-			if (l_Indices.Contains(l_Value1) == false || 
-			    l_Indices.Contains(l_Value2) == false ||
-			    l_Indices.Contains(l_Value3) == false)
+			if (l_Indices.Contains(l_VertexIndex1) == false || 
+			    l_Indices.Contains(l_VertexIndex2) == false ||
+			    l_Indices.Contains(l_VertexIndex3) == false)
 			{
 				// If one is missing. Makes sure everything is removed, if not they wont blend
 				l_ShouldRemove = true;
@@ -55,12 +55,12 @@ public class EggNormalCalculator : MonoBehaviour
 			
 			if (l_ShouldRemove == true)
 			{
-				if (l_Indices.Contains(l_Value1) == true)
-					l_Indices.Remove(l_Value1);
-				if (l_Indices.Contains(l_Value2) == true)
-					l_Indices.Remove(l_Value2);
-				if (l_Indices.Contains(l_Value3) == true)
-					l_Indices.Remove(l_Value3);
+				if (l_Indices.Contains(l_VertexIndex1) == true)
+					l_Indices.Remove(l_VertexIndex1);
+				if (l_Indices.Contains(l_VertexIndex2) == true)
+					l_Indices.Remove(l_VertexIndex2);
+				if (l_Indices.Contains(l_VertexIndex3) == true)
+					l_Indices.Remove(l_VertexIndex3);
 			}
 		}
 		

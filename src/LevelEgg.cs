@@ -271,10 +271,9 @@ public class LevelEgg : MonoBehaviour, IMessageListener<FinishedMessage>
 	/// </summary>
 	protected void Update()
 	{
-		// Despite its name, this is true while the egg still moves faster than epsilon, which is
-		// compared against the squared speed. With 0.01 the speed must fall below 0.1 before the
-		// idle timer counts.
-		bool l_FallingAsleep = m_CachedRigidbody.velocity.sqrMagnitude > epsilon;
+		// True while the egg still moves faster than epsilon, which is compared against the
+		// squared speed. With 0.01 the speed must fall below 0.1 before the idle timer counts.
+		bool l_IsMoving = m_CachedRigidbody.velocity.sqrMagnitude > epsilon;
 		bool l_PlayerInput = Input.GetButtonDown("Jump") || Input.GetAxis("Horizontal") != 0;
 
 		// State machine (very simple)
@@ -296,7 +295,7 @@ public class LevelEgg : MonoBehaviour, IMessageListener<FinishedMessage>
 			EggState = EggState.Standard;
 
 			// Start animation decision
-			if (!l_PlayerInput && !l_FallingAsleep)
+			if (!l_PlayerInput && !l_IsMoving)
 			{
 				m_StartAnimationTimer += Time.deltaTime;
 				if (m_StartAnimationTimer > startAnimationAfter && !m_IsPreparingAnimation)

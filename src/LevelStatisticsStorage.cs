@@ -111,9 +111,9 @@ public class LevelStatisticsStorage : LevelStatusStorage
 	
 	protected static int LoadNumberOfCollectedCherries(int a_Slot, int a_Map, int a_Level)
 	{
-		int NumberOfCollectedCherries = PlayerPrefs.GetInt(
+		int l_NumberOfCollectedCherries = PlayerPrefs.GetInt(
 			NumberOfCollectedCherriesKey(a_Slot, a_Map, a_Level), 0 );
-		return NumberOfCollectedCherries;
+		return l_NumberOfCollectedCherries;
 	}
 	
 	protected static void SaveNumberOfCollectedCherries( int a_Slot, int a_Map, int a_Level,
@@ -124,8 +124,8 @@ public class LevelStatisticsStorage : LevelStatusStorage
 	
 	protected static int LoadCollectedFeathers(int a_Slot, int a_Map, int a_Level)
 	{
-		int CollectedFeathers = PlayerPrefs.GetInt( CollectedFeathersKey(a_Slot, a_Map, a_Level), 0 );
-		return CollectedFeathers;
+		int l_CollectedFeathers = PlayerPrefs.GetInt( CollectedFeathersKey(a_Slot, a_Map, a_Level), 0 );
+		return l_CollectedFeathers;
 	}
 	
 	protected static void SaveCollectedFeathers( int a_Slot, int a_Map, int a_Level, int
@@ -137,8 +137,8 @@ public class LevelStatisticsStorage : LevelStatusStorage
 	protected static float LoadBestTime(int a_Slot, int a_Map, int a_Level)
 	{
 		// A missing key yields 0, which the BestTime setter reads as no record.
-		float BestTime = PlayerPrefs.GetFloat( BestTimeKey(a_Slot, a_Map, a_Level), 0.0f );
-		return BestTime;
+		float l_BestTime = PlayerPrefs.GetFloat( BestTimeKey(a_Slot, a_Map, a_Level), 0.0f );
+		return l_BestTime;
 	}
 	
 	protected static void SaveBestTime( int a_Slot, int a_Map, int a_Level, float a_BestTime )
@@ -161,15 +161,15 @@ public class LevelStatisticsStorage : LevelStatusStorage
 
 	public int NumberOfCollectedFeathers()
 	{
-		int FeatherCounter = 0;
+		int l_FeatherCounter = 0;
 		// Counts bits 0 to 30 of CollectedFeathers.
-		for(int FeatherIndex =0; FeatherIndex < 31;FeatherIndex++)
+		for(int l_FeatherIndex =0; l_FeatherIndex < 31;l_FeatherIndex++)
 		{
-			if(IsFeatherAlreadyCollected(FeatherIndex ))
-				++FeatherCounter;		
+			if(IsFeatherAlreadyCollected(l_FeatherIndex ))
+				++l_FeatherCounter;		
 		}
 		
-		return FeatherCounter;
+		return l_FeatherCounter;
 	}
 
 	public bool IsFeatherAlreadyCollected(int a_FeatherIndex)

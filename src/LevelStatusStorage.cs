@@ -87,9 +87,9 @@ public class LevelStatusStorage
         return l_LevelLoaded;
     }
     
-    protected static void SaveLevelStatus(int a_Slot, int a_Map, int a_Level, MapLocationStatusEnum l_Status)
+    protected static void SaveLevelStatus(int a_Slot, int a_Map, int a_Level, MapLocationStatusEnum a_Status)
     {
-        PlayerPrefs.SetInt(LevelStatusKey(a_Slot, a_Map, a_Level), (int)l_Status);
+        PlayerPrefs.SetInt(LevelStatusKey(a_Slot, a_Map, a_Level), (int)a_Status);
     }
     
     /// <summary>

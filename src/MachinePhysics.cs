@@ -111,15 +111,15 @@ public class StaticBoxColliderCombiner : MonoBehaviour
 		}
 		
 		// Merge box colliders using simple O(n^2) algorithm.
-		bool noMerges = false;
+		bool hasMerged = false;
 		// A restart is still due when the merge came at the last entry.
-		for( int i = 0; i < boxesList.Count || noMerges; ++i )
+		for( int i = 0; i < boxesList.Count || hasMerged; ++i )
 		{
 			// Restart the quest if there might be opportunities for more efficient layering *)
-			if( noMerges )
+			if( hasMerged )
 			{
 				i = 0;
-				noMerges = false;
+				hasMerged = false;
 			}
 			
 			BoxCollider box1 = boxesList[i];
@@ -193,7 +193,7 @@ public class StaticBoxColliderCombiner : MonoBehaviour
 							boxesList.Add( box1 );
 							
 							// We made some progress, restart.
-							noMerges = true;
+							hasMerged = true;
 							// Leaving the foreach is required: boxesList was changed above, and
 							// resuming its enumeration would throw.
 							break;

@@ -560,19 +560,19 @@ public class Map : MonoBehaviour
 	/// <summary>
 	///	Returns true, if it is possible to open the connection.
 	/// </summary>
-	/// <param name="l_MapConnection">the connection that has to be checked</param>
+	/// <param name="a_MapConnection">the connection that has to be checked</param>
 	/// <returns><c>true</c> if it is possible to open the connection, 
 	/// <c>false</c> otherwise.</returns>
 	// -------------------------------------------------------------------
-	protected bool IsMapConnectionOpen(MapConnection l_MapConnection)
+	protected bool IsMapConnectionOpen(MapConnection a_MapConnection)
 	{
 	    bool l_ConnectionOpen = false;
 		// Check if connections are directional
-	    if (l_MapConnection.isDirectional)
+	    if (a_MapConnection.isDirectional)
 	    {
 	        // For directional connections, only the neighbor at the 
 	        // begin of the connection has to be completed
-	        if (l_MapConnection.mapLocation1.status == MapLocationStatusEnum.Completed)
+	        if (a_MapConnection.mapLocation1.status == MapLocationStatusEnum.Completed)
 	        {
 	            l_ConnectionOpen = true;
 	        }
@@ -581,20 +581,20 @@ public class Map : MonoBehaviour
 	    {
             Debug.LogError ("IsMapConnectionOpen for non directional connections does not work correctly!");
             // For all other connections, both locations need to be unlocked
-            if (l_MapConnection.mapLocation1.status == MapLocationStatusEnum.Completed)
+            if (a_MapConnection.mapLocation1.status == MapLocationStatusEnum.Completed)
             {
                 // first is completed or unlocked: open
-                if (l_MapConnection.mapLocation2.status == MapLocationStatusEnum.Completed
-                    || l_MapConnection.mapLocation2.status == MapLocationStatusEnum.Unlocked)
+                if (a_MapConnection.mapLocation2.status == MapLocationStatusEnum.Completed
+                    || a_MapConnection.mapLocation2.status == MapLocationStatusEnum.Unlocked)
                 {
                     l_ConnectionOpen = true;
                 }
             }
-            else if (l_MapConnection.mapLocation2.status == MapLocationStatusEnum.Completed)
+            else if (a_MapConnection.mapLocation2.status == MapLocationStatusEnum.Completed)
             {
                 // second is completed or unlocked: open
-                if (l_MapConnection.mapLocation1.status == MapLocationStatusEnum.Completed
-                    || l_MapConnection.mapLocation1.status == MapLocationStatusEnum.Unlocked)
+                if (a_MapConnection.mapLocation1.status == MapLocationStatusEnum.Completed
+                    || a_MapConnection.mapLocation1.status == MapLocationStatusEnum.Unlocked)
                 {
                     l_ConnectionOpen = true;
                 }

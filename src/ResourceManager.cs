@@ -17,10 +17,10 @@ public class ResourceManager : MonoBehaviour
 	}
 	
 	/** <summary>
-	  * Gets the material for a normal collectible feather depending on its 'RareCollectableState'.
+	  * Gets the material for a normal collectible feather depending on its 'FeatherState'.
 	  * </summary>
 	  * 
-	  * <param name="a_RareCollectableState">
+	  * <param name="a_FeatherState">
 	  *   A <see cref="FeatherState"/>.
 	  * </param>
 	  * 
@@ -28,13 +28,13 @@ public class ResourceManager : MonoBehaviour
 	  * A <see cref="Material"/>.
 	  * </returns>
 	  */
-	public Material GetFeatherMaterial(FeatherState a_RareCollectableState)
+	public Material GetFeatherMaterial(FeatherState a_FeatherState)
 	{
 		Material targetMaterial = null;
 		
-		if (a_RareCollectableState == FeatherState.PreviouslyCollected) {
+		if (a_FeatherState == FeatherState.PreviouslyCollected) {
 			targetMaterial = this.featherCollected;
-		} else if (a_RareCollectableState == FeatherState.NeverCollected) {
+		} else if (a_FeatherState == FeatherState.NeverCollected) {
 			targetMaterial = this.featherNeverCollected;
 		}
 		

@@ -77,11 +77,11 @@ public class StartupManager : MonoBehaviour
     /// Static, so the list and the open flag are shared by every manager instance.
     /// </summary>
     protected static List<PriorityStartupJob> s_StartupJobs = new List<PriorityStartupJob>();
-    protected static bool m_IsListOpen = true;
+    protected static bool s_IsListOpen = true;
 
     public static void AddStartupJob(StartupJob a_StartupJob, int a_Priority)
     {
-        if (m_IsListOpen)
+        if (s_IsListOpen)
         {
             s_StartupJobs.Add(new PriorityStartupJob(a_StartupJob, a_Priority));
         }
@@ -95,7 +95,7 @@ public class StartupManager : MonoBehaviour
     {
         // The list is closed before the jobs run, so a job that tries to register another one is
         // rejected with an error.
-        m_IsListOpen = false;
+        s_IsListOpen = false;
 
         if (s_StartupJobs.Count != 0)
         {
@@ -120,7 +120,7 @@ public class StartupManager : MonoBehaviour
     /// </summary>
     protected void OnDisable()
     {
-        m_IsListOpen = true;
+        s_IsListOpen = true;
         s_StartupJobs.Clear();
     }
 }
