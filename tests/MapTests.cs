@@ -39,7 +39,7 @@ public class MapTests : World
 		Driver l_Driver = Driver.Start(2);
 		Run(l_Driver, "");
 		Assert.Equal(MapLocationStatusEnum.Completed, Status(3));
-		Assert.Equal(MapLocationStatusEnum.Locked, ((MapLocation)Driver.Find("Location 2").GetComponent<ChuckMapLocation>()).status);
+		Assert.Equal(MapLocationStatusEnum.Locked, Driver.Find("Location 2").GetComponent<ChuckMapLocation>().status);
 		Assert.Equal(new Vector3(8, 0.5f, 0), Egg().transform.position);
 		Assert.Equal(1.0f, CameraFadeManager.Instance.Alpha);
 		Run(l_Driver, "wait:30");
