@@ -54,7 +54,7 @@ public class Map : MonoBehaviour
 	/// </summary>
 	/// <value>The map connections.</value>
 	// -------------------------------------------------------------------
-	public List<MapConnection> MapConnection
+	public List<MapConnection> MapConnections
 	{
 		get
 		{

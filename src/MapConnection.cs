@@ -178,7 +178,7 @@ public class MapConnection : SplineComponent
 		// Setting Unlocked draws the final full mesh.
 		Status = MapConnectionStatusEnum.Unlocked;
 		// The shared flag stays set while another path is still opening.
-		m_Map.IsUnlockingConnections = m_Map.MapConnection.Exists(l_MapConnection => l_MapConnection.Status == MapConnectionStatusEnum.Unlocking);
+		m_Map.IsUnlockingConnections = m_Map.MapConnections.Exists(l_MapConnection => l_MapConnection.Status == MapConnectionStatusEnum.Unlocking);
 	}
 	//
 	// -------------------------------------------------------------------
